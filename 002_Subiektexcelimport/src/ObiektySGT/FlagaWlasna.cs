@@ -1,0 +1,11 @@
+using Subiekt_excel_import.Slowniki;
+
+namespace Subiekt_excel_import.ObiektySGT
+{
+    public class FlagaWlasna
+    {
+        public string Nazwa { get; set; }
+        public int IdGrupy { get; set; }
+        public string NazwaGrupy { get; set; }
+    }
+}
