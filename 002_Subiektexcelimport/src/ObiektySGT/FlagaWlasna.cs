@@ -1,5 +1,3 @@
-using Subiekt_excel_import.Slowniki;
-
 namespace Subiekt_excel_import.ObiektySGT
 {
     public class FlagaWlasna

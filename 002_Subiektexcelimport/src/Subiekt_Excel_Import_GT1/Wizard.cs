@@ -1,4 +1,3 @@
-using Subiekt_Excel_Import_GT1;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

@@ -11,11 +11,8 @@ using ADODB;
 using OfficeOpenXml;
 using Subiekt_excel_import.Profile;
 using Subiekt_excel_import.ObiektySGT;
-using Subiekt_excel_import.BasaDanych;
 using System.Globalization;
 using GenericParsing;
-using Subiekt_excel_import.Sfera.Interface;
-using Subiekt_excel_import.Sfera;
 
 namespace Subiekt_excel_import
 {
@@ -1916,7 +1913,7 @@ namespace Subiekt_excel_import
                     else
                     {
                         dokMM.Zapisz();
-                        nrKoncowy = dokMM.NumerPelny;
+                        nrKoncowy = dokMM.NumerPelny.ToString();
                         dokMM.Zamknij();
                     }
                     MessageBox.Show("Dokument został zapisany.\nJego numer, to: " + nrKoncowy,

@@ -6,7 +6,6 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using static Subiekt_excel_import.ObiektySGT.Definicje;
 using InsERT;
 using GTHResultTlumacz;
 using System.Globalization;

@@ -132,7 +132,11 @@ namespace Subiekt_excel_import
         private System.Windows.Forms.CheckBox checkBoxOdliczajKaucjeOdWartosci;
         
         #region Wspólne obiekty i zmienne dodatkowe
-        private static Subiekt sub;
+        private static InsERT.Subiekt sub;
+        private InsERT.GT gt = new InsERT.GT();
+        private static Connection subConn;
+        private List<StawkaVAT> stawkiVAT;
+        private bool DokumentMagOut;
         private SuDokument przygotowanyDokument;
         private SuDokumentyManager dokManager;
         private TowaryManager towaryManager;
@@ -231,9 +235,9 @@ namespace Subiekt_excel_import
         private void DodajKolumnyNaglowka(List<ComboBoxItemData> lista)
         {
             foreach (var kol in new[] { KolumnaUwagi, KolumnaTytul, KolumnaPodtytul, KolumnaKategoria, KolumnaOdebral, KolumnaKursWaluty, KolumnaFlaga, KolumnaKomentarzFlagi })
-                lista.Add(new ComboBoxItemData(kol, isformating: true, isdecimalsist: false));
+                lista.Add(new ComboBoxItemData(kol, dlaAllIn: true, jestMulti: false));
             foreach (string nazwaPola in polaWlasneDokumentow.Select(p => p.Nazwa).Distinct(StringComparer.OrdinalIgnoreCase))
-                lista.Add(new ComboBoxItemData("Dokument-Pole własne: " + nazwaPola, isformating: true, isdecimalsist: false));
+                lista.Add(new ComboBoxItemData("Dokument-Pole własne: " + nazwaPola, dlaAllIn: true, jestMulti: false));
         }
 
         private const string RaportDokument = "Dokument";
@@ -440,6 +444,28 @@ namespace Subiekt_excel_import
             PozycjaSlownikaWlasnego? pozycja = slownikiWlasne.FirstOrDefault(s => s.SlownikId == definicja.IdSlownika
                                                                                 && string.Equals(s.Nazwa, tekst.Trim(), StringComparison.OrdinalIgnoreCase));
             return pozycja?.Id.ToString(CultureInfo.InvariantCulture) ?? tekst;
+        }
+
+        /// <summary>Ustawia pola własne dokumentu wg ich definicji dla wybranego typu dokumentu. Pole bez definicji albo wartość, której nie da się przeliczyć, daje wpis w raporcie; reszta idzie dalej.</summary>
+        private void UstawPolaWlasneDokumentu(SuDokument dok, List<Profile.PoleWlasneWartosc> pola)
+        {
+            int typObiektu = PoleWlasneDokumentu.TypObiektuDlaTypuDokumentu(comboBoxTypDokumentu.Text);
+            foreach (Profile.PoleWlasneWartosc pole in pola.Where(p => !string.IsNullOrWhiteSpace(p.Wartosc)))
+            {
+                PoleWlasneDokumentu? definicja = polaWlasneDokumentow.FirstOrDefault(d => d.TypObiektu == typObiektu
+                                                                                     && string.Equals(d.Nazwa, pole.Nazwa.Trim(), StringComparison.OrdinalIgnoreCase));
+                if (definicja == null)
+                {
+                    checkFrom.dodajInfo(RaportDokument, $"Pole własne „{pole.Nazwa}” nie jest zdefiniowane dla dokumentu {PoleWlasneDokumentu.SkrotTypuDokumentu(typObiektu)} — pominięto.");
+                    continue;
+                }
+                if (!definicja.SprobujPrzeliczWartosc(TekstPolaWlasnego(definicja, pole.Wartosc), ParsujLiczbe, out object wartosc, out string blad))
+                {
+                    checkFrom.dodajInfo(RaportDokument, $"Pole własne „{definicja.Nazwa}” ({definicja.OpisTypu}): {blad} — pominięto.");
+                    continue;
+                }
+                UstawAtrybutNaglowka("Pole własne: " + definicja.Nazwa, pole.Wartosc, () => dok.UstawPoleWlasne(definicja.Id, wartosc));
+            }
         }
 
         #endregion

@@ -1,6 +1,5 @@
 using ADODB;
 using GTHResultTlumacz;
-using GTHResultTlumacz.Klasy;
 using GenericParsing;
 using OfficeOpenXml;
 using System;

@@ -12,7 +12,6 @@ using System.Data.SqlClient;
 using win = Microsoft.Win32;
 using Subiekt_excel_import.Profile;
 using Subiekt_excel_import.ObiektySGT;
-using Subiekt_excel_import.Forms;
 using System.Threading.Tasks;
 using System.Net;
 using System.Net.Sockets;

@@ -79,12 +79,12 @@ namespace Subiekt_excel_import
         }        
 
 
-        private Towar dodajTowar(string symbol, string nazwa, string symbolDost = "", StawkaVAT vat = null,
+        private InsERT.Towar dodajTowar(string symbol, string nazwa, string symbolDost = "", StawkaVAT vat = null,
             double cena = -1, string jm = "szt.", string KodK = "", bool przycinajDlZNakow = true,
             int plu = -1, string gtu = null)
         {
             TowaryManager twMan = sub.TowaryManager;
-            Towar tw = twMan.DodajTowar();
+            InsERT.Towar tw = twMan.DodajTowar();
 
             if (przycinajDlZNakow)
             {
@@ -189,7 +189,7 @@ namespace Subiekt_excel_import
             return tw;
         }
 
-        private Towar aktualizujTowar(Towar tw, string symbol, string nazwa, string symbolDost = "", StawkaVAT vat = null,
+        private InsERT.Towar aktualizujTowar(InsERT.Towar tw, string symbol, string nazwa, string symbolDost = "", StawkaVAT vat = null,
             double cena = -1, string jm = null, string KodK = "", string gtu = null, bool przycinajDlZNakow = true)
         {
             if (przycinajDlZNakow)
