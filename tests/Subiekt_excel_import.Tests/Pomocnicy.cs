@@ -23,6 +23,7 @@ namespace Subiekt_excel_import.Tests
         {
             Directory.CreateDirectory(Katalog);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Katalog, "config"));
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Katalog, "data"));
         }
 
         /// <summary>Nowa, pusta baza demo dla następnego uruchomienia okna.</summary>
@@ -43,13 +44,20 @@ namespace Subiekt_excel_import.Tests
         public readonly Dialogi Dialogi = new Dialogi();
         public readonly string Baza;
 
-        public Okno(string nip = "demo")
+        public Okno(bool zachowajUstawienia = false, string nip = "demo", string baza = null)
         {
-            Baza = Srodowisko.NowaBaza();
+            if (!zachowajUstawienia)
+                Ustawienia().Reset();
+            Baza = baza ?? Srodowisko.NowaBaza();
+            Environment.SetEnvironmentVariable("SUBIEKT_GT_BAZA", Baza);
             W = new Wizard(!UstawieniaGlobalne.CzyWaznaLicencja(nip), nip);
             W.Show();
             Application.DoEvents();
         }
+
+        /// <summary>Ustawienia programu (Properties.Settings.Default).</summary>
+        public static System.Configuration.ApplicationSettingsBase Ustawienia() => (System.Configuration.ApplicationSettingsBase)
+            typeof(Wizard).Assembly.GetType("Subiekt_excel_import.Properties.Settings").GetProperty("Default").GetValue(null);
 
         public T Pole<T>(string nazwa) => Odbicie.Pole<T>(W, nazwa);
         public object Wywolaj(string nazwa, params object[] argumenty) => Odbicie.Wywolaj(W, nazwa, argumenty);
@@ -70,6 +78,16 @@ namespace Subiekt_excel_import.Tests
 
         public void Mapuj(int wiersz, string cel) => Pole<DataGridView>("dataGridView1").Rows[wiersz].Cells[1].Value =
             Pole<List<ComboBoxItemData>>("ComboboxLista").First(c => c.Nazwa == cel);
+
+        /// <summary>Przypisuje cel kolumnie z pominięciem sprawdzenia licencji All Inclusive w siatce (test zaczyna za nim).</summary>
+        public void MapujZaBlokada(int wiersz, string cel)
+        {
+            var siatka = Pole<DataGridView>("dataGridView1");
+            var sprawdzenie = (DataGridViewCellEventHandler)Delegate.CreateDelegate(typeof(DataGridViewCellEventHandler), W, "dataGridView1_CellValueChanged");
+            siatka.CellValueChanged -= sprawdzenie;
+            Mapuj(wiersz, cel);
+            siatka.CellValueChanged += sprawdzenie;
+        }
 
         /// <summary>Wiersze raportu (CheckListForm): Lp, Symbol, Nazwa, Status, Opis, analiza…</summary>
         public List<string[]> Raport() => Odbicie.Pole<DataGridView>(W.checkFrom, "dataGridView1").Rows.Cast<DataGridViewRow>()
@@ -160,6 +178,12 @@ namespace Subiekt_excel_import.Tests
             }
             if (okno.AcceptButton is Button akceptuj) { akceptuj.PerformClick(); return; }
             okno.Close();
+        }
+
+        public static bool KliknijPrzycisk(Form okno, string tekst)
+        {
+            Kontrolki(okno).OfType<Button>().First(b => b.Text == tekst).PerformClick();
+            return true;
         }
 
         /// <summary>Okno wyboru pliku (Mono): wpisuje ścieżkę w pole nazwy pliku i zatwierdza.</summary>

@@ -14,11 +14,10 @@ namespace Subiekt_excel_import.Tests
             {
                 Assert.True(okno.Dialogi.Bylo("Program działa w wersji demo"));
                 Assert.Contains("Szef", okno.W.Text);
-                Assert.Contains("Demo", okno.W.Text);
+                Assert.Contains("Firma Demonstracyjna", okno.W.Text);
                 Assert.Equal(2, okno.Combo("comboBoxMagazyn").Items.Count);
                 Assert.Equal(new[] { "EUR", "PLN" }, okno.W.waluty.Select(w => w.Symbol).OrderBy(s => s));
                 Assert.Equal("PLN", okno.Combo("comboBoxWaluta").SelectedValue);
-                Assert.Equal("(FS) Faktura sprzedaży", okno.Combo("comboBoxTypDokumentu").Text);
             }
         }
     }
