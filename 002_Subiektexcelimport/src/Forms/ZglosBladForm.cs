@@ -10,23 +10,33 @@ namespace Application_excel_import
     /// </summary>
     public partial class ZglosBladForm : Form
     {
-        private const string Rodzaj = "Zgłoszenie błędu";
-
+        private readonly string rodzaj;
         private readonly string nip;
         private readonly DaneDodatku daneDodatku;
 
         public ZglosBladForm(string nip, DaneDodatku daneDodatku, string text)
+            : this(nip, daneDodatku, text, "Zgłoszenie błędu", "Zgłoś błąd", "Opisz zauważony błąd:")
+        {
+        }
+
+        /// <summary>
+        /// Okno zgłoszenia danego rodzaju (tytuł okna i opis pola treści dla tego rodzaju).
+        /// </summary>
+        protected ZglosBladForm(string nip, DaneDodatku daneDodatku, string text, string rodzaj, string tytul, string opisTresci)
         {
             InitializeComponent();
+            this.rodzaj = rodzaj;
             this.nip = nip;
             this.daneDodatku = daneDodatku;
+            Text = tytul;
+            labelTresc.Text = opisTresci;
             textBoxTresc.Text = text;
         }
 
         /// <summary>
         /// Link mailto: zbudowany z obecnej treści i adresu e-mail (to on jest otwierany po "Wyślij").
         /// </summary>
-        public string LinkZgloszenia => ZgloszenieDoProducenta.ZbudujLink(Rodzaj, nip, daneDodatku, textBoxEmail.Text, textBoxTresc.Text);
+        public string LinkZgloszenia => ZgloszenieDoProducenta.ZbudujLink(rodzaj, nip, daneDodatku, textBoxEmail.Text, textBoxTresc.Text);
 
         private void buttonWyslij_Click(object sender, EventArgs e)
         {
