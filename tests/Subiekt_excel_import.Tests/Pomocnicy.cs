@@ -40,6 +40,8 @@ namespace Subiekt_excel_import.Tests
     /// <summary>Okno programu utworzone tak jak robi to start (Program.Main) i pokazane; zamykane na końcu testu.</summary>
     public sealed class Okno : IDisposable
     {
+        static Okno() { _ = Srodowisko.Katalog; }
+
         public readonly Wizard W;
         public readonly Dialogi Dialogi = new Dialogi();
         public readonly string Baza;
@@ -207,9 +209,16 @@ namespace Subiekt_excel_import.Tests
     {
         private const BindingFlags Wszystkie = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 
-        public static T Pole<T>(object obiekt, string nazwa) => (T)obiekt.GetType().GetField(nazwa, Wszystkie).GetValue(obiekt);
+        public static T Pole<T>(object obiekt, string nazwa) => (T)Znajdz(obiekt, nazwa).GetValue(obiekt);
 
-        public static void UstawPole(object obiekt, string nazwa, object wartosc) => obiekt.GetType().GetField(nazwa, Wszystkie).SetValue(obiekt, wartosc);
+        public static void UstawPole(object obiekt, string nazwa, object wartosc) => Znajdz(obiekt, nazwa).SetValue(obiekt, wartosc);
+
+        // pole prywatne może należeć do klasy bazowej
+        private static FieldInfo Znajdz(object obiekt, string nazwa)
+        {
+            for (Type t = obiekt.GetType(); ; t = t.BaseType)
+                if (t.GetField(nazwa, Wszystkie) is FieldInfo pole) return pole;
+        }
 
         public static object Wywolaj(object obiekt, string nazwa, params object[] argumenty)
         {
