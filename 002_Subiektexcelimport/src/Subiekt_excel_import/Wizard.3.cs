@@ -900,7 +900,7 @@ namespace Subiekt_excel_import
                             else if (dataGridView1.Rows[col].Cells[1].Value.ToString().Equals("Ilość"))
                             {
                                 string iloscStr = dTable.Rows[wiersz].ItemArray[col].ToString();
-                                if (dTable.Rows[wiersz].ItemArray[col].ToString() == "") { ilosc = (int)numericUpDownIlosc.Value; }
+                                if (dTable.Rows[wiersz].ItemArray[col].ToString() == "") { ilosc = (double)numericUpDownIlosc.Value; }
                                 else
                                 {
                                     if (!TryParsujLiczbeDouble(iloscStr, out ilosc))
