@@ -312,7 +312,7 @@ namespace Subiekt_excel_import
             {
                 UsunPrzygotowanyDok();
                 UtworzDokument(ref przygotowanyDokument);
-                przygotowanyDokument.Wyswietl(false);
+                przygotowanyDokument?.Wyswietl(false);
             }
             catch (Exception error)
             {
