@@ -24,6 +24,8 @@ namespace Subiekt_excel_import.Tests
             Directory.CreateDirectory(Katalog);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Katalog, "config"));
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Katalog, "data"));
+            // okna wyboru pliku Mono zaczynają od pulpitu: musi istnieć
+            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", Directory.CreateDirectory(Path.Combine(Katalog, "pulpit")).FullName);
         }
 
         /// <summary>Nowa, pusta baza demo dla następnego uruchomienia okna.</summary>
@@ -148,8 +150,12 @@ namespace Subiekt_excel_import.Tests
                     if (!okno.Modal || !okno.Visible || obsluzone.Contains(okno)) continue;
                     obsluzone.Add(okno);
                     Teksty.Add(Tekst(okno));
-                    if (Obsluz == null || !Obsluz(okno))
-                        Zamknij(okno, DialogResult.OK, DialogResult.Yes);
+                    // poza zdarzeniem zegara, żeby okna otwarte przez to okno też zostały obsłużone
+                    okno.BeginInvoke((Action)(() =>
+                    {
+                        if (Obsluz == null || !Obsluz(okno))
+                            Zamknij(okno, DialogResult.OK, DialogResult.Yes);
+                    }));
                 }
             };
             timer.Start();
