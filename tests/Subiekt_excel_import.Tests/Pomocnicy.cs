@@ -112,6 +112,9 @@ namespace Subiekt_excel_import.Tests
             W.Dispose();
             Application.DoEvents();
             Dialogi.Dispose();
+            // finalizatory (czcionki, pędzle libgdiplus) kończą się tu, a nie w trakcie rysowania w następnym teście
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
         }
     }
 
@@ -137,7 +140,7 @@ namespace Subiekt_excel_import.Tests
     public sealed class Dialogi : IDisposable
     {
         private readonly Timer timer = new Timer { Interval = 40 };
-        private readonly HashSet<Form> obsluzone = new HashSet<Form>();
+        private readonly Dictionary<Form, DateTime> obsluzone = new Dictionary<Form, DateTime>();
         public readonly List<string> Teksty = new List<string>();
         public Func<Form, bool> Obsluz;
 
@@ -147,8 +150,19 @@ namespace Subiekt_excel_import.Tests
             {
                 foreach (Form okno in Application.OpenForms.Cast<Form>().ToList())
                 {
-                    if (!okno.Modal || !okno.Visible || obsluzone.Contains(okno)) continue;
-                    obsluzone.Add(okno);
+                    if (!okno.Modal || !okno.Visible) continue;
+                    if (obsluzone.TryGetValue(okno, out DateTime kiedy))
+                    {
+                        // okno, które nie zamknęło się po obsłudze, jest zamykane, żeby test nie zawisł
+                        if (DateTime.Now - kiedy > TimeSpan.FromSeconds(5))
+                        {
+                            obsluzone[okno] = DateTime.MaxValue.AddDays(-1);
+                            Teksty.Add("(zamknięte po czasie) " + okno.Text);
+                            okno.BeginInvoke((Action)(() => okno.Close()));
+                        }
+                        continue;
+                    }
+                    obsluzone[okno] = DateTime.Now;
                     Teksty.Add(Tekst(okno));
                     // poza zdarzeniem zegara, żeby okna otwarte przez to okno też zostały obsłużone
                     okno.BeginInvoke((Action)(() =>
