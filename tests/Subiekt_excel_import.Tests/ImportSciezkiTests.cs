@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 using static Subiekt_excel_import.Tests.Pliki;
+using static Subiekt_excel_import.Tests.ImportTests;
 
 namespace Subiekt_excel_import.Tests
 {
@@ -12,20 +13,11 @@ namespace Subiekt_excel_import.Tests
     public class ImportSciezkiTests
     {
         private const string FZ = "(FZ) Faktura zakupu";
-        private static readonly string[] Naglowek = { "Symbol", "Nazwa", "Ilość", "Cena netto", "Vat" };
-        private static string Rok => DateTime.Now.Year.ToString();
-
-        private static string Plik(params string[][] wiersze) => Xlsx("plik", new[] { Naglowek }.Concat(wiersze).ToArray());
-
-        private static List<Dictionary<string, object>> Pozycje(Okno okno) =>
-            okno.Sql("SELECT t.tw_Symbol, p.* FROM dok_Pozycja p LEFT JOIN tw__Towar t ON t.tw_Id = p.ob_TowId ORDER BY p.ob_DokHanId, p.ob_Lp");
-
         private static Dictionary<string, object> Dokument(Okno okno) => okno.Sql("SELECT * FROM dok__Dokument").Single();
 
         private static Dictionary<string, object> Towar(Okno okno, string symbol) =>
             okno.Sql("SELECT * FROM tw__Towar WHERE tw_Symbol = '" + symbol + "'").Single();
 
-        private static decimal D(object o) => Convert.ToDecimal(o);
         private static long L(object o) => Convert.ToInt64(o);
 
         private static void Zapisano(Okno okno, string numer) =>

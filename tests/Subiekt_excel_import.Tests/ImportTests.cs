@@ -8,8 +8,8 @@ namespace Subiekt_excel_import.Tests
 {
     public class ImportTests
     {
-        private static readonly string[] Naglowek = { "Symbol", "Nazwa", "Ilość", "Cena netto", "Vat" };
-        private static string Rok => DateTime.Now.Year.ToString();
+        internal static readonly string[] Naglowek = { "Symbol", "Nazwa", "Ilość", "Cena netto", "Vat" };
+        internal static string Rok => DateTime.Now.Year.ToString();
 
         /// <summary>Wczytuje plik, ustawia typ dokumentu i kontrahenta, resztę ustawień robi test, potem „Importuj”.</summary>
         internal static Okno Importuj(string plik, string typ, Action<Okno> ustaw = null, string kontrahent = "DEMO", string baza = null)
@@ -23,12 +23,12 @@ namespace Subiekt_excel_import.Tests
             return okno;
         }
 
-        private static string Plik(params string[][] wiersze) => Xlsx("plik", new[] { Naglowek }.Concat(wiersze).ToArray());
+        internal static string Plik(params string[][] wiersze) => Xlsx("plik", new[] { Naglowek }.Concat(wiersze).ToArray());
 
-        private static System.Collections.Generic.List<System.Collections.Generic.Dictionary<string, object>> Pozycje(Okno okno) =>
+        internal static System.Collections.Generic.List<System.Collections.Generic.Dictionary<string, object>> Pozycje(Okno okno) =>
             okno.Sql("SELECT t.tw_Symbol, p.* FROM dok_Pozycja p LEFT JOIN tw__Towar t ON t.tw_Id = p.ob_TowId ORDER BY p.ob_DokHanId, p.ob_Lp");
 
-        private static decimal D(object o) => Convert.ToDecimal(o);
+        internal static decimal D(object o) => Convert.ToDecimal(o);
 
         [Fact]
         public void FakturaZakupuPieciuWierszyJestZapisanaZPozycjami()
