@@ -245,9 +245,6 @@ namespace InsERT
             polaWlasne[idPola] = w;
         }
 
-        /// <summary>Wartość pola własnego; DBNull, gdy nie ustawiono.</summary>
-        public object PodajPoleWlasne(int idPola) => polaWlasne.TryGetValue(idPola, out object w) ? w : DBNull.Value;
-
         // typy pól: 1 data, 2 liczba, 3 tekst, 4 kwota, 5 słownik, 6 SQL, 7 flaga
         private static object WartoscPola(int typ, object v)
         {
