@@ -36,8 +36,6 @@ namespace Subiekt_excel_import
             this.labelKodowanie = new System.Windows.Forms.Label();
             this.comboBoxKodowanie = new System.Windows.Forms.ComboBox();
             this.checkBoxPierwszyJakoNaglowek = new System.Windows.Forms.CheckBox();
-            this.labelPodglad = new System.Windows.Forms.Label();
-            this.textBoxPodglad = new System.Windows.Forms.TextBox();
             this.buttonOK = new System.Windows.Forms.Button();
             this.buttonAnuluj = new System.Windows.Forms.Button();
             this.SuspendLayout();
@@ -114,7 +112,6 @@ namespace Subiekt_excel_import
             this.comboBoxKodowanie.Name = "comboBoxKodowanie";
             this.comboBoxKodowanie.Size = new System.Drawing.Size(120, 21);
             this.comboBoxKodowanie.TabIndex = 6;
-            this.comboBoxKodowanie.TextChanged += new System.EventHandler(this.comboBoxKodowanie_TextChanged);
             // 
             // checkBoxPierwszyJakoNaglowek
             // 
@@ -128,38 +125,13 @@ namespace Subiekt_excel_import
             this.checkBoxPierwszyJakoNaglowek.Text = "Pierwszy wiersz zawiera nazwy kolumn (nagłówek)";
             this.checkBoxPierwszyJakoNaglowek.UseVisualStyleBackColor = true;
             // 
-            // labelPodglad
-            // 
-            this.labelPodglad.AutoSize = true;
-            this.labelPodglad.Location = new System.Drawing.Point(12, 148);
-            this.labelPodglad.Name = "labelPodglad";
-            this.labelPodglad.Size = new System.Drawing.Size(200, 13);
-            this.labelPodglad.TabIndex = 8;
-            this.labelPodglad.Text = "Podgląd początku pliku:";
-            // 
-            // textBoxPodglad
-            // 
-            this.textBoxPodglad.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
-            | System.Windows.Forms.AnchorStyles.Left)
-            | System.Windows.Forms.AnchorStyles.Right)));
-            this.textBoxPodglad.Font = new System.Drawing.Font("Courier New", 9F);
-            this.textBoxPodglad.Location = new System.Drawing.Point(15, 166);
-            this.textBoxPodglad.Multiline = true;
-            this.textBoxPodglad.Name = "textBoxPodglad";
-            this.textBoxPodglad.ReadOnly = true;
-            this.textBoxPodglad.ScrollBars = System.Windows.Forms.ScrollBars.Both;
-            this.textBoxPodglad.Size = new System.Drawing.Size(533, 190);
-            this.textBoxPodglad.TabIndex = 9;
-            this.textBoxPodglad.TabStop = false;
-            this.textBoxPodglad.WordWrap = false;
-            // 
             // buttonOK
             // 
             this.buttonOK.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.buttonOK.Location = new System.Drawing.Point(392, 366);
+            this.buttonOK.Location = new System.Drawing.Point(392, 150);
             this.buttonOK.Name = "buttonOK";
             this.buttonOK.Size = new System.Drawing.Size(75, 25);
-            this.buttonOK.TabIndex = 10;
+            this.buttonOK.TabIndex = 8;
             this.buttonOK.Text = "OK";
             this.buttonOK.UseVisualStyleBackColor = true;
             this.buttonOK.Click += new System.EventHandler(this.buttonOK_Click);
@@ -168,10 +140,10 @@ namespace Subiekt_excel_import
             // 
             this.buttonAnuluj.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
             this.buttonAnuluj.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-            this.buttonAnuluj.Location = new System.Drawing.Point(473, 366);
+            this.buttonAnuluj.Location = new System.Drawing.Point(473, 150);
             this.buttonAnuluj.Name = "buttonAnuluj";
             this.buttonAnuluj.Size = new System.Drawing.Size(75, 25);
-            this.buttonAnuluj.TabIndex = 11;
+            this.buttonAnuluj.TabIndex = 9;
             this.buttonAnuluj.Text = "Anuluj";
             this.buttonAnuluj.UseVisualStyleBackColor = true;
             // 
@@ -181,7 +153,7 @@ namespace Subiekt_excel_import
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.buttonAnuluj;
-            this.ClientSize = new System.Drawing.Size(560, 403);
+            this.ClientSize = new System.Drawing.Size(560, 187);
             this.Controls.Add(this.labelPlik);
             this.Controls.Add(this.labelSeparator);
             this.Controls.Add(this.comboBoxSeparator);
@@ -190,14 +162,12 @@ namespace Subiekt_excel_import
             this.Controls.Add(this.labelKodowanie);
             this.Controls.Add(this.comboBoxKodowanie);
             this.Controls.Add(this.checkBoxPierwszyJakoNaglowek);
-            this.Controls.Add(this.labelPodglad);
-            this.Controls.Add(this.textBoxPodglad);
             this.Controls.Add(this.buttonOK);
             this.Controls.Add(this.buttonAnuluj);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.Sizable;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
-            this.MinimumSize = new System.Drawing.Size(420, 320);
+            this.MinimumSize = new System.Drawing.Size(420, 226);
             this.Name = "CsvSettingsForm";
             this.ShowIcon = false;
             this.ShowInTaskbar = false;
@@ -218,8 +188,6 @@ namespace Subiekt_excel_import
         private System.Windows.Forms.Label labelKodowanie;
         private System.Windows.Forms.ComboBox comboBoxKodowanie;
         public System.Windows.Forms.CheckBox checkBoxPierwszyJakoNaglowek;
-        private System.Windows.Forms.Label labelPodglad;
-        private System.Windows.Forms.TextBox textBoxPodglad;
         private System.Windows.Forms.Button buttonOK;
         private System.Windows.Forms.Button buttonAnuluj;
     }

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Text;
 using System.Windows.Forms;
 
@@ -11,11 +10,6 @@ namespace Subiekt_excel_import
     /// </summary>
     public partial class CsvSettingsForm : Form
     {
-        private const int WierszePodgladu = 15;
-        private const int ZnakiWierszaPodgladu = 300;
-
-        private readonly string path;
-
         /// <summary>Separator pól (po OK).</summary>
         public char column = ';';
 
@@ -28,16 +22,13 @@ namespace Subiekt_excel_import
         public CsvSettingsForm(Wizard wizard, string path)
         {
             InitializeComponent();
-            this.path = path;
             if (wizard != null)
                 this.Owner = wizard;
 
-            comboBoxSeparator.Text = ";";
-            comboBoxKwalifikator.Text = "\"";
-            comboBoxKodowanie.Text = "utf-8";
-            checkBoxPierwszyJakoNaglowek.Checked = true;
+            comboBoxSeparator.Text = column.ToString();
+            comboBoxKwalifikator.Text = text.ToString();
+            comboBoxKodowanie.Text = encode;
             labelPlik.Text = "Plik: " + path;
-            PokazPodglad();
         }
 
         private static bool CzytajSeparator(string tekst, out char znak)
@@ -66,45 +57,6 @@ namespace Subiekt_excel_import
             {
                 return null;
             }
-        }
-
-        private void PokazPodglad()
-        {
-            if (string.IsNullOrEmpty(path) || !File.Exists(path))
-            {
-                textBoxPodglad.Text = "(nie znaleziono pliku do podglądu)";
-                return;
-            }
-            Encoding kodowanie = CzytajKodowanie(comboBoxKodowanie.Text);
-            if (kodowanie == null)
-            {
-                textBoxPodglad.Text = "(nieznane kodowanie: " + comboBoxKodowanie.Text + ")";
-                return;
-            }
-            try
-            {
-                var sb = new StringBuilder();
-                using (var reader = new StreamReader(path, kodowanie, true))
-                {
-                    string linia;
-                    for (int i = 0; i < WierszePodgladu && (linia = reader.ReadLine()) != null; i++)
-                    {
-                        if (linia.Length > ZnakiWierszaPodgladu)
-                            linia = linia.Substring(0, ZnakiWierszaPodgladu) + "…";
-                        sb.AppendLine(linia.Replace("\t", "    "));
-                    }
-                }
-                textBoxPodglad.Text = sb.ToString();
-            }
-            catch (Exception ex)
-            {
-                textBoxPodglad.Text = "(nie można odczytać pliku: " + ex.Message + ")";
-            }
-        }
-
-        private void comboBoxKodowanie_TextChanged(object sender, EventArgs e)
-        {
-            PokazPodglad();
         }
 
         private void buttonOK_Click(object sender, EventArgs e)
