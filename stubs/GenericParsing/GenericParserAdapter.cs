@@ -1,12 +1,10 @@
-// Stand-in for GenericParsing's GenericParserAdapter (GenericParsing.dll by Andrew Rissing,
-// not served on NuGet). It offers only the members the program calls and hands the
-// parsing itself to CsvHelper. Column naming follows GenericParsing: without a header
-// the columns are "Column1", "Column2", ...; with a header an empty name becomes
-// "ColumnN" and a repeated name gets a number appended ("Cena", "Cena1", ...).
-// All values are strings; empty lines are skipped; MaxRows 0 means no limit.
+// Zastępnik GenericParserAdapter z biblioteki GenericParsing (GenericParsing.dll, nie ma jej w NuGet).
+// Ma tylko członków, których używa program (GetDataTableFromCsv), a samo parsowanie przekazuje do CsvHelper.
+// Nazwy kolumn jak w GenericParsing: bez nagłówka "Column1", "Column2", ...; z nagłówkiem pusta nazwa
+// daje "ColumnN", a powtórzona dostaje kolejny numer ("Cena", "Cena1", ...).
+// Wszystkie wartości są tekstem; puste wiersze są pomijane.
 
 using System;
-using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using System.IO;
@@ -19,36 +17,37 @@ namespace GenericParsing
     public class GenericParserAdapter : IDisposable
     {
         private string path;
-        private Encoding encoding = Encoding.UTF8;
+        private Encoding encoding;
 
         public GenericParserAdapter(string path)
         {
             this.path = path;
         }
 
-        /// <summary>Kept for compatibility; CsvHelper manages its own buffer.</summary>
-        public int MaxBufferSize { get; set; } = 4096;
+        /// <summary>Bez znaczenia dla zastępnika: CsvHelper sam zarządza buforem.</summary>
+        public int MaxBufferSize { get; set; }
 
-        /// <summary>Largest number of data rows to read (header not counted); 0 = no limit.</summary>
+        /// <summary>Program zawsze ustawia 0 (bez ograniczenia liczby wierszy).</summary>
         public int MaxRows { get; set; }
 
-        public char? ColumnDelimiter { get; set; } = ',';
+        public char? ColumnDelimiter { get; set; }
 
-        public char? TextQualifier { get; set; } = '"';
+        public char? TextQualifier { get; set; }
 
         public bool FirstRowHasHeader { get; set; }
 
         public void SetDataSource(string path, Encoding encoding)
         {
             this.path = path;
-            this.encoding = encoding ?? Encoding.UTF8;
+            this.encoding = encoding;
         }
 
         public DataTable GetDataTable()
         {
             var config = new CsvConfiguration(CultureInfo.InvariantCulture)
             {
-                Delimiter = (ColumnDelimiter ?? ',').ToString(),
+                Delimiter = ColumnDelimiter.Value.ToString(),
+                Quote = TextQualifier.Value,
                 HasHeaderRecord = false,
                 BadDataFound = null,
                 MissingFieldFound = null,
@@ -56,48 +55,44 @@ namespace GenericParsing
                 IgnoreBlankLines = true,
                 Encoding = encoding,
             };
-            if (TextQualifier.HasValue)
-                config.Quote = TextQualifier.Value;
-            else
-                config.Mode = CsvMode.NoEscape;
 
             var table = new DataTable();
             table.BeginLoadData();
             using (var reader = new StreamReader(path, encoding, true))
             using (var csv = new CsvReader(reader, config))
             {
-                bool header = FirstRowHasHeader;
-                while ((MaxRows <= 0 || table.Rows.Count < MaxRows) && csv.Read())
+                bool naglowek = FirstRowHasHeader;
+                while (csv.Read())
                 {
-                    string[] fields = csv.Parser.Record ?? new string[0];
-                    if (header)
+                    string[] pola = csv.Parser.Record ?? new string[0];
+                    if (naglowek)
                     {
-                        foreach (string name in fields)
-                            AddColumn(table, name);
-                        header = false;
+                        foreach (string nazwa in pola)
+                            DodajKolumne(table, nazwa);
+                        naglowek = false;
                         continue;
                     }
-                    while (table.Columns.Count < fields.Length)
-                        AddColumn(table, null);
-                    var row = table.NewRow();
+                    while (table.Columns.Count < pola.Length)
+                        DodajKolumne(table, null);
+                    var wiersz = table.NewRow();
                     for (int i = 0; i < table.Columns.Count; i++)
-                        row[i] = i < fields.Length ? fields[i] : "";
-                    table.Rows.Add(row);
+                        wiersz[i] = i < pola.Length ? pola[i] : "";
+                    table.Rows.Add(wiersz);
                 }
             }
             table.EndLoadData();
             return table;
         }
 
-        // An empty name becomes "ColumnN"; a taken name gets 1, 2, ... appended.
-        private static void AddColumn(DataTable table, string name)
+        // Pusta nazwa daje "ColumnN"; zajęta dostaje 1, 2, ... na końcu.
+        private static void DodajKolumne(DataTable table, string nazwa)
         {
-            if (string.IsNullOrEmpty(name))
-                name = "Column" + (table.Columns.Count + 1);
-            string unique = name;
-            for (int n = 1; table.Columns.Contains(unique); n++)
-                unique = name + n;
-            table.Columns.Add(unique, typeof(string));
+            if (string.IsNullOrEmpty(nazwa))
+                nazwa = "Column" + (table.Columns.Count + 1);
+            string unikalna = nazwa;
+            for (int n = 1; table.Columns.Contains(unikalna); n++)
+                unikalna = nazwa + n;
+            table.Columns.Add(unikalna, typeof(string));
         }
 
         public void Dispose()

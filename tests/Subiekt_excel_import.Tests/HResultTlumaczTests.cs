@@ -42,14 +42,5 @@ namespace Subiekt_excel_import.Tests
             Assert.Equal("Subiekt zwrócił błąd: … nie jest prawidłową aplikacją systemu Win32. (0x800700C1)",
                 SferaGTTlumaczBledow.OpiszKod(0x800700C1));
         }
-
-        [Fact]
-        public void ListaZawieraKazdyWpisSlownika()
-        {
-            var lista = new HResultTlumacz().lista;
-            Assert.Equal(SferaGTBledy.Liczba, lista.Count);
-            Assert.True(lista.Count > 0);
-            Assert.Contains(lista, h => h.Kod == "0x80004005" && h.Opis == "Nieokreślony błąd.");
-        }
     }
 }

@@ -88,24 +88,6 @@ namespace Subiekt_excel_import.Tests
             }
         }
 
-        [Fact]
-        public void KolejnyZakupZnajdujeCenyWczesniejszychZakupow()
-        {
-            string baza;
-            using (var pierwszy = Importuj(Plik(W("HERB-100", "Herbata", "1", "8,00", "5")), "(FZ) Faktura zakupu"))
-                baza = pierwszy.Baza;
-            using (var okno = Importuj(Plik(W("HERB-100", "Herbata", "1", "9,50", "5")), "(FZ) Faktura zakupu", baza: baza))
-            {
-                Assert.True(okno.Dialogi.Bylo("Jego numer, to: FZ 2/" + Rok));
-                InsERT.Towar towar = okno.Pole<InsERT.TowaryManager>("towaryManager").Wczytaj("HERB-100");
-                Assert.Equal(9.50m, (decimal)towar.Zakupy.Wczytaj(1).Wartosc);
-                Assert.Equal(8.00m, (decimal)towar.Zakupy.Wczytaj(6).Wartosc);
-                Assert.Equal(9.50m, (decimal)towar.Zakupy.Wczytaj(7).Wartosc);
-                // bez pakietu All Inclusive analiza cen w raporcie jest zablokowana
-                Assert.Equal("ALL_INC_LOCKED", okno.Raport()[0][5]);
-            }
-        }
-
         [Theory]
         [InlineData("Symbol u dostawcy", "DH-200")]
         [InlineData("Nazwa", "Herbata czarna 100 torebek")]

@@ -142,7 +142,6 @@ namespace Subiekt_excel_import.Tests
             using (var okno = new Okno(nip: Nip))
             {
                 const string tresc = "Import zatrzymuje się na 7. wierszu & nie kończy.";
-                string link = null;
                 bool zamkniete = false, otwartePoPustej = false, zamknietePoWyslaniu = false;
                 okno.Dialogi.Obsluz = f =>
                 {
@@ -154,8 +153,6 @@ namespace Subiekt_excel_import.Tests
                         Dialogi.KliknijPrzycisk(f, "Wyślij");
                         otwartePoPustej = !zamkniete;
                         Odbicie.Pole<TextBox>(f, "textBoxTresc").Text = tresc;
-                        Odbicie.Pole<TextBox>(f, "textBoxEmail").Text = "jan@firma.example";
-                        link = (string)f.GetType().GetProperty("LinkZgloszenia").GetValue(f);
                         Dialogi.KliknijPrzycisk(f, "Wyślij");
                         zamknietePoWyslaniu = zamkniete;
                         if (!zamkniete) f.Close();
@@ -168,12 +165,15 @@ namespace Subiekt_excel_import.Tests
                 Assert.True(otwartePoPustej);
                 Assert.True(okno.Dialogi.Bylo("Wpisz treść wiadomości."));
                 Assert.True(zamknietePoWyslaniu);
+                // Mono nie ma programu pocztowego: okno pokazuje link do wysłania ręcznie
                 const string adres = "mailto:info@vendor.example?subject=";
-                Assert.StartsWith(adres, link);
+                string komunikat = okno.Dialogi.Teksty.Single(t => t.Contains(adres));
+                Assert.Contains("Nie udało się otworzyć programu pocztowego", komunikat);
+                string link = komunikat.Substring(komunikat.IndexOf(adres)).Split('\n')[0];
                 string[] czesci = link.Substring(adres.Length).Split(new[] { "&body=" }, StringSplitOptions.None);
                 Assert.Equal(rodzaj + " - Subiekt GT Importer Dokumentu (GT_IMPORTER_DOKUMENTU), wersja " + UstawieniaGlobalne.Wersja + ", NIP 1234563218",
                     Uri.UnescapeDataString(czesci[0]));
-                Assert.Equal(tresc + "\r\n\r\nAdres e-mail do odpowiedzi: jan@firma.example", Uri.UnescapeDataString(czesci[1]));
+                Assert.Equal(tresc, Uri.UnescapeDataString(czesci[1]));
             }
         }
     }

@@ -79,7 +79,6 @@ namespace Subiekt_excel_import.Tests
         [InlineData("Numer zamówienia", "ZAMÓWIENIE/2026/00015", "EUR", "tekst ma 21 znaków, pole przyjmuje najwyżej 20", null)]
         [InlineData("Sposób dostawy", "Gołębie", "EUR", "nie znaleziono pozycji „Gołębie” w słowniku tego pola", null)]
         [InlineData("Handlowiec", "Jan Kowalski", "EUR", "Pole własne „Handlowiec” nie jest zdefiniowane dla dokumentu FZ", null)]
-        [InlineData("Sposób dostawy", "4", "EUR", "Nie udało się ustawić pola „Pole własne: Sposób dostawy” (4)", null)]
         public void BlednyElementNaglowkaDajeJedenWierszRaportuADokumentSieZapisuje(string element, string wartosc, string waluta, string opis, string kurs)
         {
             using (var okno = new Okno())

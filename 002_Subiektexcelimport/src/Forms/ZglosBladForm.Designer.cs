@@ -30,8 +30,6 @@ namespace Application_excel_import
         {
             this.labelTresc = new System.Windows.Forms.Label();
             this.textBoxTresc = new System.Windows.Forms.TextBox();
-            this.labelEmail = new System.Windows.Forms.Label();
-            this.textBoxEmail = new System.Windows.Forms.TextBox();
             this.buttonWyslij = new System.Windows.Forms.Button();
             this.buttonAnuluj = new System.Windows.Forms.Button();
             this.SuspendLayout();
@@ -55,27 +53,8 @@ namespace Application_excel_import
             this.textBoxTresc.Multiline = true;
             this.textBoxTresc.Name = "textBoxTresc";
             this.textBoxTresc.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
-            this.textBoxTresc.Size = new System.Drawing.Size(460, 200);
+            this.textBoxTresc.Size = new System.Drawing.Size(460, 250);
             this.textBoxTresc.TabIndex = 1;
-            // 
-            // labelEmail
-            // 
-            this.labelEmail.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-            this.labelEmail.AutoSize = true;
-            this.labelEmail.Location = new System.Drawing.Point(12, 236);
-            this.labelEmail.Name = "labelEmail";
-            this.labelEmail.Size = new System.Drawing.Size(220, 13);
-            this.labelEmail.TabIndex = 2;
-            this.labelEmail.Text = "Twój adres e-mail (opcjonalnie, do odpowiedzi):";
-            // 
-            // textBoxEmail
-            // 
-            this.textBoxEmail.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left) 
-            | System.Windows.Forms.AnchorStyles.Right)));
-            this.textBoxEmail.Location = new System.Drawing.Point(12, 254);
-            this.textBoxEmail.Name = "textBoxEmail";
-            this.textBoxEmail.Size = new System.Drawing.Size(460, 20);
-            this.textBoxEmail.TabIndex = 3;
             // 
             // buttonWyslij
             // 
@@ -83,7 +62,7 @@ namespace Application_excel_import
             this.buttonWyslij.Location = new System.Drawing.Point(316, 286);
             this.buttonWyslij.Name = "buttonWyslij";
             this.buttonWyslij.Size = new System.Drawing.Size(75, 23);
-            this.buttonWyslij.TabIndex = 4;
+            this.buttonWyslij.TabIndex = 2;
             this.buttonWyslij.Text = "Wyślij";
             this.buttonWyslij.UseVisualStyleBackColor = true;
             this.buttonWyslij.Click += new System.EventHandler(this.buttonWyslij_Click);
@@ -95,7 +74,7 @@ namespace Application_excel_import
             this.buttonAnuluj.Location = new System.Drawing.Point(397, 286);
             this.buttonAnuluj.Name = "buttonAnuluj";
             this.buttonAnuluj.Size = new System.Drawing.Size(75, 23);
-            this.buttonAnuluj.TabIndex = 5;
+            this.buttonAnuluj.TabIndex = 3;
             this.buttonAnuluj.Text = "Anuluj";
             this.buttonAnuluj.UseVisualStyleBackColor = true;
             // 
@@ -107,8 +86,6 @@ namespace Application_excel_import
             this.ClientSize = new System.Drawing.Size(484, 321);
             this.Controls.Add(this.buttonAnuluj);
             this.Controls.Add(this.buttonWyslij);
-            this.Controls.Add(this.textBoxEmail);
-            this.Controls.Add(this.labelEmail);
             this.Controls.Add(this.textBoxTresc);
             this.Controls.Add(this.labelTresc);
             this.MinimizeBox = false;
@@ -127,8 +104,6 @@ namespace Application_excel_import
 
         private System.Windows.Forms.Label labelTresc;
         private System.Windows.Forms.TextBox textBoxTresc;
-        private System.Windows.Forms.Label labelEmail;
-        private System.Windows.Forms.TextBox textBoxEmail;
         private System.Windows.Forms.Button buttonWyslij;
         private System.Windows.Forms.Button buttonAnuluj;
     }

@@ -33,48 +33,32 @@ namespace Application_excel_import
             textBoxTresc.Text = text;
         }
 
-        /// <summary>
-        /// Link mailto: zbudowany z obecnej treści i adresu e-mail (to on jest otwierany po "Wyślij").
-        /// </summary>
-        public string LinkZgloszenia => ZgloszenieDoProducenta.ZbudujLink(rodzaj, nip, daneDodatku, textBoxEmail.Text, textBoxTresc.Text);
+        private const string AdresProducenta = "info@vendor.example";
 
         private void buttonWyslij_Click(object sender, EventArgs e)
         {
-            if (ZgloszenieDoProducenta.Wyslij(this, textBoxTresc.Text, LinkZgloszenia))
+            if (Wyslij(textBoxTresc.Text, ZbudujLink(textBoxTresc.Text)))
                 Close();
         }
-    }
-
-    /// <summary>
-    /// Wspólna logika okien zgłoszeń do producenta (błąd, sugestia).
-    /// </summary>
-    internal static class ZgloszenieDoProducenta
-    {
-        internal const string AdresProducenta = "info@vendor.example";
 
         /// <summary>
         /// Buduje link mailto: do producenta. Temat: rodzaj zgłoszenia, symbol dodatku, wersja i NIP; treść: wiadomość.
         /// </summary>
-        internal static string ZbudujLink(string rodzaj, string nip, DaneDodatku daneDodatku, string email, string tresc)
+        private string ZbudujLink(string tresc)
         {
             string symbol = daneDodatku != null ? daneDodatku.Symbol : "";
             string temat = rodzaj + " - Subiekt GT Importer Dokumentu (" + symbol + "), wersja " + UstawieniaGlobalne.Wersja + ", NIP " + nip;
-
-            string wiadomosc = tresc ?? "";
-            if (!string.IsNullOrWhiteSpace(email))
-                wiadomosc += "\r\n\r\nAdres e-mail do odpowiedzi: " + email.Trim();
-
-            return "mailto:" + AdresProducenta + "?subject=" + Uri.EscapeDataString(temat) + "&body=" + Uri.EscapeDataString(wiadomosc);
+            return "mailto:" + AdresProducenta + "?subject=" + Uri.EscapeDataString(temat) + "&body=" + Uri.EscapeDataString(tresc ?? "");
         }
 
         /// <summary>
         /// Otwiera wiadomość w programie pocztowym. Zwraca false, gdy nie ma treści (okno zostaje otwarte).
         /// </summary>
-        internal static bool Wyslij(IWin32Window okno, string tresc, string link)
+        private bool Wyslij(string tresc, string link)
         {
             if (string.IsNullOrWhiteSpace(tresc))
             {
-                MessageBox.Show(okno, "Wpisz treść wiadomości.", "Brak treści", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(this, "Wpisz treść wiadomości.", "Brak treści", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return false;
             }
 
@@ -84,7 +68,7 @@ namespace Application_excel_import
             }
             catch (Exception)
             {
-                MessageBox.Show(okno, "Nie udało się otworzyć programu pocztowego. Wyślij wiadomość na adres " + AdresProducenta + " ręcznie, np. korzystając z linku:\n\n" + link,
+                MessageBox.Show(this, "Nie udało się otworzyć programu pocztowego. Wyślij wiadomość na adres " + AdresProducenta + " ręcznie, np. korzystając z linku:\n\n" + link,
                     "Brak programu pocztowego", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
             return true;

@@ -1,5 +1,4 @@
 using System;
-using System.Text;
 using System.Windows.Forms;
 
 namespace Subiekt_excel_import
@@ -47,18 +46,6 @@ namespace Subiekt_excel_import
             return true;
         }
 
-        private static Encoding CzytajKodowanie(string nazwa)
-        {
-            try
-            {
-                return Encoding.GetEncoding(nazwa.Trim());
-            }
-            catch (Exception)
-            {
-                return null;
-            }
-        }
-
         private void buttonOK_Click(object sender, EventArgs e)
         {
             char separator;
@@ -75,20 +62,6 @@ namespace Subiekt_excel_import
                 MessageBox.Show(this, "Podaj jeden znak jako kwalifikator tekstu (np. \").", "Ustawienia CSV",
                     MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 comboBoxKwalifikator.Focus();
-                return;
-            }
-            if (kwalifikator[0] == separator)
-            {
-                MessageBox.Show(this, "Separator pól i kwalifikator tekstu muszą być różnymi znakami.", "Ustawienia CSV",
-                    MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                comboBoxKwalifikator.Focus();
-                return;
-            }
-            if (CzytajKodowanie(comboBoxKodowanie.Text) == null)
-            {
-                MessageBox.Show(this, "Nieznane kodowanie: " + comboBoxKodowanie.Text, "Ustawienia CSV",
-                    MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                comboBoxKodowanie.Focus();
                 return;
             }
 
