@@ -37,7 +37,7 @@ namespace Application_excel_import
 
         private void buttonWyslij_Click(object sender, EventArgs e)
         {
-            if (Wyslij(textBoxTresc.Text, ZbudujLink(textBoxTresc.Text)))
+            if (Wyslij(textBoxTresc.Text))
                 Close();
         }
 
@@ -48,19 +48,21 @@ namespace Application_excel_import
         {
             string symbol = daneDodatku != null ? daneDodatku.Symbol : "";
             string temat = rodzaj + " - Subiekt GT Importer Dokumentu (" + symbol + "), wersja " + UstawieniaGlobalne.Wersja + ", NIP " + nip;
-            return "mailto:" + AdresProducenta + "?subject=" + Uri.EscapeDataString(temat) + "&body=" + Uri.EscapeDataString(tresc ?? "");
+            return "mailto:" + AdresProducenta + "?subject=" + Uri.EscapeDataString(temat) + "&body=" + Uri.EscapeDataString(tresc);
         }
 
         /// <summary>
         /// Otwiera wiadomość w programie pocztowym. Zwraca false, gdy nie ma treści (okno zostaje otwarte).
         /// </summary>
-        private bool Wyslij(string tresc, string link)
+        private bool Wyslij(string tresc)
         {
             if (string.IsNullOrWhiteSpace(tresc))
             {
                 MessageBox.Show(this, "Wpisz treść wiadomości.", "Brak treści", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return false;
             }
+
+            string link = ZbudujLink(tresc);
 
             try
             {
