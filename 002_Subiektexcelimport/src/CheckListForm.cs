@@ -100,6 +100,10 @@ namespace Subiekt_excel_import
             {
                 dataGridView1.Rows.Add(new object[] { (object)this.rowIndex, (object)symbol, (object)nazwaTw, (object)"Usunięto" });
             }
+            else
+            {
+                return;
+            }
 
             // stylizacje kolumn
             dataGridView1.Rows[this.rowIndex - 1].Cells[3].Style.ForeColor = Color.Green;
@@ -282,6 +286,8 @@ namespace Subiekt_excel_import
 
         private void CheckListForm_FormClosing(object sender, FormClosingEventArgs e)
         {
+            if (e.CloseReason != CloseReason.UserClosing)
+                return;
             e.Cancel = true;
             this.Hide();
         }
@@ -290,7 +296,7 @@ namespace Subiekt_excel_import
         {
             try
             {
-                ExcelPackage pck = new ExcelPackage();
+                using ExcelPackage pck = new ExcelPackage();
                 pck.Workbook.Worksheets.Add("Raport");
 
                 ExcelWorksheet ws = pck.Workbook.Worksheets[1];

@@ -22,7 +22,7 @@ namespace Subiekt_excel_import
     public static class UstawieniaGlobalne
     {
         /// <summary>
-        /// Wersja programu (kropki są usuwane przy porównaniu z najnowszą wersją).
+        /// Wersja programu (porównywana z najnowszą wersją część po części).
         /// </summary>
         public static readonly string Wersja = "3.6.0";
 

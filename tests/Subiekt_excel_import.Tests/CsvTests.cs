@@ -102,6 +102,10 @@ namespace Subiekt_excel_import.Tests
             string schemat = Srodowisko.Plik("schemat.impsch");
             using (var okno = new Okno())
             {
+                okno.Kliknij("buttonZapiszSchemat_Click");
+                Assert.True(okno.Dialogi.Bylo("Musisz najpierw wczytać plik z danymi"));
+                Assert.False(File.Exists(schemat));
+
                 okno.Wczytaj(Csv("schemat.csv", ZNaglowkiem));
                 okno.Mapuj(0, "Symbol u dostawcy");
                 okno.Mapuj(1, "Opis pozycji");
@@ -121,7 +125,7 @@ namespace Subiekt_excel_import.Tests
         }
 
         [Fact]
-        public void CsvZSamymNaglowkiemDajeKomunikatINicNieWczytuje()
+        public void CsvZSamymNaglowkiemWczytujeKolumnyBezWierszy()
         {
             using (var okno = new Okno())
             {
@@ -129,8 +133,8 @@ namespace Subiekt_excel_import.Tests
                 okno.Wczytaj(Csv("naglowek.csv", "Symbol;Nazwa;Ilość\r\n"));
 
                 Assert.Single(komunikaty);
-                Assert.DoesNotContain("Otwarto plik pomyślnie", komunikaty[0]);
-                Assert.Empty(Kolumny(okno));
+                Assert.Contains("Otwarto plik pomyślnie", komunikaty[0]);
+                Assert.Equal(new[] { "Symbol", "Nazwa", "Ilość" }, Kolumny(okno));
                 Assert.Empty(okno.Pole<DataTable>("dTable").Rows);
             }
         }

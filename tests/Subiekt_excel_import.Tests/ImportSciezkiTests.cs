@@ -40,7 +40,7 @@ namespace Subiekt_excel_import.Tests
         public void XlsxDrugiArkuszOdTrzeciegoWierszaZgadujeCeleKolumnIPilnujeJednegoCeluNaKolumne()
         {
             string plik = Xlsx("arkusze",
-                ("Notatki", new[] { W("Uwagi"), W("nic") }),
+                ("Notatki", new[] { W("Uwagi", "Uwagi"), W("nic", "") }),
                 ("Zamowienie", new[] { W("Zamówienie nr 5"), W(""), W("Indeks", "Nazwa towaru", "Ilosc", "Cena netto", "EAN", "Kod towaru", "Kontrahent"),
                     W("KAWA-250", "Kawa", "2", "12", "5901234123457", "K1", "DEMO"), W("HERB-100", "Herbata", "3", "8", "5901234123464", "K2", "DEMO") }));
             using (var okno = new Okno())
@@ -48,7 +48,9 @@ namespace Subiekt_excel_import.Tests
                 okno.Wczytaj(plik);
                 var arkusze = okno.Combo("arkuszeCombo");
                 Assert.Equal(new object[] { "Notatki", "Zamowienie" }, arkusze.Items.Cast<object>());
-                Assert.Equal(new[] { "---" }, okno.Mapowanie());
+                // powtórzony nagłówek dostaje numer kolumny
+                Assert.Equal(new[] { "Uwagi", "Uwagi2" }, okno.Pole<DataTable>("dTable").Columns.Cast<DataColumn>().Select(k => k.ColumnName));
+                Assert.Equal(new[] { "---", "---" }, okno.Mapowanie());
 
                 okno.Pole<NumericUpDown>("numericUpDownOdWiersza").Value = 3;
                 arkusze.SelectedIndex = 1;

@@ -52,6 +52,10 @@ namespace Subiekt_excel_import.Tests
                     Assert.StartsWith("Podsumowanie analizy cen:", ws.Cells[raport.Count + 4, 1].Text);
                     Assert.Contains("(Spadek)", ws.Cells[raport.Count + 4, 1].Text);
                 }
+                // wpis „usunięto” bez usunięcia nie dodaje wiersza ani nie przesuwa numeracji
+                okno.W.checkFrom.dodajInfo("Kawa", "KAWA-250", true, false);
+                okno.W.checkFrom.dodajInfo("Kawa", "KAWA-250", true, true);
+                Assert.Equal(new[] { "4", "KAWA-250", "Kawa", "Usunięto" }, okno.Raport()[3].Take(4));
             }
         }
 

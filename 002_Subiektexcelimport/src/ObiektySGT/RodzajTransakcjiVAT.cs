@@ -50,7 +50,7 @@ namespace Subiekt_excel_import.ObiektySGT
 
         public static List<string> DokumentyZAK()
         {
-            return new List<string>() { "FZ", "ZD" };
+            return new List<string>() { "FZ", "RZ", "ZD" };
         }
 
         /// <summary>

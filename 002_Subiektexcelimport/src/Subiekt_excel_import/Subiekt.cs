@@ -421,7 +421,9 @@ namespace Subiekt_excel_import
                 r = c.ExecuteReader();
                 while (r.Read())
                 {
-                    return r["pd_LicNazwaFirmy"].ToString() + "\n" + r["pd_LicNIP"].ToString();
+                    string firma = r["pd_LicNazwaFirmy"].ToString() + "\n" + r["pd_LicNIP"].ToString();
+                    r.Close();
+                    return firma;
                 }
                 r.Close();
             }
@@ -546,7 +548,7 @@ namespace Subiekt_excel_import
 
             insertStan["st_TowId"] = tw_Id.ToString();
 
-            SqlConnection cnn = new SqlConnection(conn.ConnectionString);
+            using SqlConnection cnn = new SqlConnection(conn.ConnectionString);
             cnn.Open();
             SqlTransaction transaction;
 
@@ -571,9 +573,10 @@ namespace Subiekt_excel_import
                         }
                     }
                     query5 += " VALUES (";
+                    List<SqlParameter> p5 = new List<SqlParameter>();
                     for (short i = 0; i < (insertTowar.Count - 2); i++)
                     {
-                        query5 += insertTowar.Values.ElementAt(i).ToString();
+                        query5 += Parametr(p5, insertTowar.Values.ElementAt(i));
                         if (i < insertTowar.Count - 3)
                         {
                             query5 += ", ";
@@ -585,6 +588,7 @@ namespace Subiekt_excel_import
                     }
 
                     SqlCommand cmd5 = new SqlCommand(query5, cnn, transaction);
+                    cmd5.Parameters.AddRange(p5.ToArray());
                     cmd5.ExecuteNonQuery();
 
 
@@ -602,9 +606,10 @@ namespace Subiekt_excel_import
                         }
                     }
                     query7 += " VALUES (";
+                    List<SqlParameter> p7 = new List<SqlParameter>();
                     for (short i = 0; i < insertCena.Count; i++)
                     {
-                        query7 += insertCena.Values.ElementAt(i).ToString();
+                        query7 += Parametr(p7, insertCena.Values.ElementAt(i));
                         if (i < insertCena.Count - 1)
                         {
                             query7 += ", ";
@@ -616,6 +621,7 @@ namespace Subiekt_excel_import
                     }
 
                     SqlCommand cmd7 = new SqlCommand(query7, cnn, transaction);
+                    cmd7.Parameters.AddRange(p7.ToArray());
                     cmd7.ExecuteNonQuery();
 
                     string query6 = "INSERT INTO [dbo].[tw_Stan] (";
@@ -632,9 +638,10 @@ namespace Subiekt_excel_import
                         }
                     }
                     query6 += " VALUES (";
+                    List<SqlParameter> p6 = new List<SqlParameter>();
                     for (short i = 0; i < insertStan.Count; i++)
                     {
-                        query6 += insertStan.Values.ElementAt(i).ToString();
+                        query6 += Parametr(p6, insertStan.Values.ElementAt(i));
                         if (i < insertStan.Count - 1)
                         {
                             query6 += ", ";
@@ -645,6 +652,7 @@ namespace Subiekt_excel_import
                         }
                     }
                     SqlCommand cmd6 = new SqlCommand(query6, cnn, transaction);
+                    cmd6.Parameters.AddRange(p6.ToArray());
                     cmd6.ExecuteNonQuery();
 
                     transaction.Commit();
@@ -802,20 +810,20 @@ namespace Subiekt_excel_import
             {
                 if (updateCena["tc_CenaNetto" + i.ToString()] != null)
                 {
-                    updateCena["tc_CenaBrutto" + i.ToString()] = licz_cene_brutto(updateCena["tc_CenaNetto" + i.ToString()], get_stawkaVat(tw_Id).ToString());
+                    updateCena["tc_CenaBrutto" + i.ToString()] = licz_cene_brutto(updateCena["tc_CenaNetto" + i.ToString()], get_stawkaVatPoId(vatSpId).ToString());
                     updateCena["tc_Zysk" + i.ToString()] = licz_zysk(updateCena["tc_CenaNetto0"], updateCena["tc_CenaNetto" + i.ToString()]);
                     updateCena["tc_Narzut" + i.ToString()] = licz_narzut(updateCena["tc_CenaNetto0"], updateCena["tc_CenaNetto" + i.ToString()]);
                     updateCena["tc_Marza" + i.ToString()] = licz_marze(updateCena["tc_CenaNetto0"], updateCena["tc_CenaNetto" + i.ToString()]);
                 }
             }
 
-            SqlConnection cnn = new SqlConnection(conn.ConnectionString);
+            using SqlConnection cnn = new SqlConnection(conn.ConnectionString);
             cnn.Open();
             SqlTransaction transaction;
 
             transaction = cnn.BeginTransaction();
 
-            if (czySymbolIstnieje(updateTowar["tw_Symbol"]) == true)
+            if (czySymbolIstnieje(updateTowar["tw_Symbol"]) == true && znajdzPoSymbolu(updateTowar["tw_Symbol"]) != tw_Id)
             {
                 cnn.Close();
                 throw new SystemException("Towar o takim symbolu jest już w bazie");
@@ -824,6 +832,7 @@ namespace Subiekt_excel_import
             {
                 string query = "UPDATE [dbo].[tw__Towar] "
                               + "SET ";
+                List<SqlParameter> p = new List<SqlParameter>();
                 short changes = 0;
                 for (short i = 0; i < updateTowar.Count - 2; i++)
                 {
@@ -831,7 +840,7 @@ namespace Subiekt_excel_import
                     {
                         query += updateTowar.Keys.ElementAt(i).ToString();
                         query += " = ";
-                        query += updateTowar.Values.ElementAt(i).ToString();
+                        query += Parametr(p, updateTowar.Values.ElementAt(i));
                         query += ", ";
                         changes++;
                     }
@@ -842,19 +851,21 @@ namespace Subiekt_excel_import
                     query = query.Remove(query.Length - 2);//usuniecie spacji i przecinka na koncu
                     query += " WHERE tw_Id = " + tw_Id.ToString();
                     SqlCommand command = new SqlCommand(query, cnn, transaction);
+                    command.Parameters.AddRange(p.ToArray());
                     command.ExecuteNonQuery();
                 }
 
                 string query2 = "UPDATE [dbo].[tw_Cena] "
                                 +" SET ";
+                List<SqlParameter> p2 = new List<SqlParameter>();
                 changes = 0;
-                for (short i = 0; i < updateCena.Count - 1; i++)
+                for (short i = 0; i < updateCena.Count; i++)
                 {
                     if(updateCena.Values.ElementAt(i) != null)
                     {
                         query2 += updateCena.Keys.ElementAt(i).ToString();
                         query2 += " = ";
-                        query2 += updateCena.Values.ElementAt(i).ToString();
+                        query2 += Parametr(p2, updateCena.Values.ElementAt(i));
                         query2 += ", ";
                         changes++;
                     }
@@ -865,6 +876,7 @@ namespace Subiekt_excel_import
                     query2 = query2.Remove(query2.Length - 2);//usuniecie spacji i przecinka na koncu
                     query2 += " WHERE tc_IdTowar = " + tw_Id.ToString();
                     SqlCommand command = new SqlCommand(query2, cnn, transaction);
+                    command.Parameters.AddRange(p2.ToArray());
                     command.ExecuteNonQuery();
                 }
                 transaction.Commit();
@@ -891,13 +903,14 @@ namespace Subiekt_excel_import
                 r = c.ExecuteReader();
                 while (r.Read())
                 {
-                    int max = (int)r["max"];
+                    int max = r["max"] == DBNull.Value ? 0 : (int)r["max"];
                     r.Close();
                     return max;
                 }
             }
             catch (Exception)
             {
+                throw new SystemException("Błąd podczas ustalania identyfikatora nowego towaru.");
             }
             return -1;
         }
@@ -958,12 +971,13 @@ namespace Subiekt_excel_import
                     r.Close();
                     return vat_Id;
                 }
+                r.Close();
             }
             catch (Exception)
             {
                 throw new SystemException("Nie znaleziono stawki VAT. Należy najpierw dodać taką do systemu Subiekta.");
             }
-            return -1;
+            throw new SystemException("Nie znaleziono stawki VAT. Należy najpierw dodać taką do systemu Subiekta.");
         }
 
         private int get_vatSprzedazyId(int tw_Id)
@@ -1012,13 +1026,14 @@ namespace Subiekt_excel_import
                 r = c.ExecuteReader();
                 while (r.Read())
                 {
-                    int max = (int)r["max"];
+                    int max = r["max"] == DBNull.Value ? 0 : (int)r["max"];
                     r.Close();
                     return max;
                 }
             }
             catch (Exception)
             {
+                throw new SystemException("Błąd podczas ustalania identyfikatora nowego wpisu ceny.");
             }
             return -1;
         }
@@ -1031,15 +1046,15 @@ namespace Subiekt_excel_import
             }
             try
             {
-                String sqlQuery = "select tw_Symbol from [dbo].[tw__Towar] where tw_Symbol = " + symbol;
+                List<SqlParameter> p = new List<SqlParameter>();
+                String sqlQuery = "select tw_Symbol from [dbo].[tw__Towar] where tw_Symbol = " + Parametr(p, symbol);
                 SqlCommand c = new SqlCommand(sqlQuery, conn);
+                c.Parameters.AddRange(p.ToArray());
                 SqlDataReader r = c.ExecuteReader();
                 r.Read();
-                if (r.HasRows)
-                {
-                    return true;
-                }
-                return false;
+                bool istnieje = r.HasRows;
+                r.Close();
+                return istnieje;
             }
             catch (Exception)
             {
@@ -1049,11 +1064,11 @@ namespace Subiekt_excel_import
         
         private String licz_zysk(String cena_z, String cena_s)
         {
-            cena_z = cena_z.Replace('.', ',');
-            cena_s = cena_s.Replace('.', ',');
+            cena_z = cena_z.Replace(',', '.');
+            cena_s = cena_s.Replace(',', '.');
 
-            decimal db_cena_zak = decimal.Parse(cena_z);
-            decimal db_cena_sp = decimal.Parse(cena_s);
+            decimal db_cena_zak = decimal.Parse(cena_z, System.Globalization.CultureInfo.InvariantCulture);
+            decimal db_cena_sp = decimal.Parse(cena_s, System.Globalization.CultureInfo.InvariantCulture);
 
             String zysk = (db_cena_sp - db_cena_zak).ToString();
             zysk = zysk.Replace(',', '.');
@@ -1070,11 +1085,11 @@ namespace Subiekt_excel_import
                 return "null";
             }
 
-            cena_z = cena_z.Replace('.', ',');
-            cena_s = cena_s.Replace('.', ',');
+            cena_z = cena_z.Replace(',', '.');
+            cena_s = cena_s.Replace(',', '.');
 
-            decimal db_cena_zak = decimal.Parse(cena_z);
-            decimal db_cena_sp = decimal.Parse(cena_s);
+            decimal db_cena_zak = decimal.Parse(cena_z, System.Globalization.CultureInfo.InvariantCulture);
+            decimal db_cena_sp = decimal.Parse(cena_s, System.Globalization.CultureInfo.InvariantCulture);
 
             String narzut = (((db_cena_sp / db_cena_zak) - 1.00m) * 100).ToString();
             narzut = narzut.Replace(',', '.');
@@ -1093,11 +1108,11 @@ namespace Subiekt_excel_import
                 return "100.00";
             }
 
-            cena_z = cena_z.Replace('.', ',');
-            cena_s = cena_s.Replace('.', ',');
+            cena_z = cena_z.Replace(',', '.');
+            cena_s = cena_s.Replace(',', '.');
 
-            decimal db_cena_zak = decimal.Parse(cena_z);
-            decimal db_cena_sp = decimal.Parse(cena_s);
+            decimal db_cena_zak = decimal.Parse(cena_z, System.Globalization.CultureInfo.InvariantCulture);
+            decimal db_cena_sp = decimal.Parse(cena_s, System.Globalization.CultureInfo.InvariantCulture);
 
             String marza = (((db_cena_sp - db_cena_zak)/db_cena_sp)*100).ToString();
             marza = marza.Replace(',', '.');
@@ -1107,11 +1122,11 @@ namespace Subiekt_excel_import
 
         private String licz_cene_brutto(String cena, String vat)
         {
-            cena = cena.Replace('.', ',');
-            vat = vat.Replace('.', ',');
+            cena = cena.Replace(',', '.');
+            vat = vat.Replace(',', '.');
 
-            decimal db_cena = decimal.Parse(cena);
-            decimal db_vat = decimal.Parse(vat);
+            decimal db_cena = decimal.Parse(cena, System.Globalization.CultureInfo.InvariantCulture);
+            decimal db_vat = decimal.Parse(vat, System.Globalization.CultureInfo.InvariantCulture);
 
             String cena_brutto = (db_cena * (db_vat / 100) + db_cena).ToString();
 
@@ -1126,8 +1141,10 @@ namespace Subiekt_excel_import
             try
             {
                 SqlDataReader r = null;
-                string sqlQuery = "SELECT COUNT(tw_Id) AS 'SUMA' FROM [dbo].[tw__Towar] WHERE tw_Symbol =" + symbol + ";";
+                List<SqlParameter> p = new List<SqlParameter>();
+                string sqlQuery = "SELECT COUNT(tw_Id) AS 'SUMA' FROM [dbo].[tw__Towar] WHERE tw_Symbol =" + Parametr(p, symbol) + ";";
                 SqlCommand c = new SqlCommand(sqlQuery, conn);
+                c.Parameters.AddRange(p.ToArray());
                 r = c.ExecuteReader();
                 r.Read();
 
@@ -1141,8 +1158,11 @@ namespace Subiekt_excel_import
                     r.Close();
                     throw new SystemException("Nie ma towaru o takim symbolu");
                 }
-                sqlQuery = "SELECT tw_Id FROM [dbo].[tw__Towar] WHERE tw_Symbol = " + symbol + ";";
+                r.Close();
+                p.Clear();
+                sqlQuery = "SELECT tw_Id FROM [dbo].[tw__Towar] WHERE tw_Symbol = " + Parametr(p, symbol) + ";";
                 SqlCommand c2 = new SqlCommand(sqlQuery, conn);
+                c2.Parameters.AddRange(p.ToArray());
                 r = c2.ExecuteReader();
                 r.Read();
                 int ret = int.Parse(r["tw_Id"].ToString());
@@ -1161,8 +1181,10 @@ namespace Subiekt_excel_import
             {
 
                 SqlDataReader r = null;
-                string sqlQuery = "SELECT COUNT(tw_Id) AS 'SUMA' FROM [dbo].[tw__Towar] WHERE tw_DostSymbol =" + symbolD + ";";
+                List<SqlParameter> p = new List<SqlParameter>();
+                string sqlQuery = "SELECT COUNT(tw_Id) AS 'SUMA' FROM [dbo].[tw__Towar] WHERE tw_DostSymbol =" + Parametr(p, symbolD) + ";";
                 SqlCommand c = new SqlCommand(sqlQuery, conn);
+                c.Parameters.AddRange(p.ToArray());
                 r = c.ExecuteReader();
                 r.Read();
 
@@ -1177,8 +1199,10 @@ namespace Subiekt_excel_import
                     throw new SystemException("Nie ma towaru o takim symbolu dostawcy");
                 }
                 r.Dispose();
-                sqlQuery = "SELECT tw_Id FROM [dbo].[tw__Towar] WHERE tw_DostSymbol = " + symbolD + ";";
+                p.Clear();
+                sqlQuery = "SELECT tw_Id FROM [dbo].[tw__Towar] WHERE tw_DostSymbol = " + Parametr(p, symbolD) + ";";
                 SqlCommand c2 = new SqlCommand(sqlQuery, conn);
+                c2.Parameters.AddRange(p.ToArray());
                 r = c2.ExecuteReader();
                 r.Read();
                 int ret = int.Parse(r["tw_Id"].ToString());
@@ -1196,8 +1220,10 @@ namespace Subiekt_excel_import
             try
             {
                 SqlDataReader r = null;
-                string sqlQuery = "SELECT COUNT(tw_Id) AS 'SUMA' FROM [dbo].[tw__Towar] WHERE tw_Nazwa =" + nazwa + ";";
+                List<SqlParameter> p = new List<SqlParameter>();
+                string sqlQuery = "SELECT COUNT(tw_Id) AS 'SUMA' FROM [dbo].[tw__Towar] WHERE tw_Nazwa =" + Parametr(p, nazwa) + ";";
                 SqlCommand c = new SqlCommand(sqlQuery, conn);
+                c.Parameters.AddRange(p.ToArray());
                 r = c.ExecuteReader();
                 r.Read();
 
@@ -1212,8 +1238,10 @@ namespace Subiekt_excel_import
                     throw new SystemException("Nie ma towaru o takiej nazwie");
                 }
                 r.Dispose();
-                sqlQuery = "SELECT tw_Id FROM [dbo].[tw__Towar] WHERE tw_Nazwa = " + nazwa + ";";
+                p.Clear();
+                sqlQuery = "SELECT tw_Id FROM [dbo].[tw__Towar] WHERE tw_Nazwa = " + Parametr(p, nazwa) + ";";
                 SqlCommand c2 = new SqlCommand(sqlQuery, conn);
+                c2.Parameters.AddRange(p.ToArray());
                 r = c2.ExecuteReader();
                 r.Read();
                 int ret = int.Parse(r["tw_Id"].ToString());
@@ -1226,6 +1254,17 @@ namespace Subiekt_excel_import
             }
         }
 
+        // wartość ze słownika w zapisie SQL (NULL, 'tekst' albo liczba) trafia do zapytania jako parametr; NULL zostaje w tekście
+        private static string Parametr(List<SqlParameter> parametry, string wartosc)
+        {
+            if (wartosc == null || wartosc.Equals("NULL", StringComparison.OrdinalIgnoreCase))
+                return "NULL";
+            if (wartosc.Length > 1 && wartosc.StartsWith("'") && wartosc.EndsWith("'"))
+                wartosc = wartosc.Substring(1, wartosc.Length - 2).Replace("''", "'");
+            parametry.Add(new SqlParameter("@p" + parametry.Count, wartosc));
+            return "@p" + (parametry.Count - 1);
+        }
+
         public String getNazwaTowaru(int tw_Id)
         {
             try
@@ -1234,7 +1273,9 @@ namespace Subiekt_excel_import
                 SqlCommand c = new SqlCommand(sqlQuery, conn);
                 SqlDataReader r = c.ExecuteReader();
                 r.Read();
-                return r["tw_Nazwa"].ToString();
+                string nazwa = r["tw_Nazwa"].ToString();
+                r.Close();
+                return nazwa;
             }
             catch (Exception )
             {
@@ -1250,11 +1291,13 @@ namespace Subiekt_excel_import
                 SqlCommand c = new SqlCommand(sqlQuery, conn);
                 SqlDataReader r = c.ExecuteReader();
                 r.Read();
-                return r["tc_CenaNetto0"].ToString();
+                string cena = r["tc_CenaNetto0"].ToString();
+                r.Close();
+                return cena;
             }
             catch (Exception)
             {
-                return "0.00";
+                throw new SystemException("Błąd podczas znajdowania ceny zakupu dla tego towaru.");
             }
         }
 

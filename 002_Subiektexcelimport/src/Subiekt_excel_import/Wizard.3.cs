@@ -520,6 +520,7 @@ namespace Subiekt_excel_import
                                     int towaryCount = 0;
                                     while (!rs.EOF)
                                     {
+                                        towar?.Zamknij();
                                         towar = towaryManager.Wczytaj(rs.Fields["tw_Id"].Value);
                                         towaryCount++;
                                         rs.MoveNext();
@@ -553,6 +554,7 @@ namespace Subiekt_excel_import
                                         int towaryCount = 0;
                                         while (!rs.EOF)
                                         {
+                                            towar?.Zamknij();
                                             towar = towaryManager.Wczytaj(rs.Fields["tw_Id"].Value);
                                             towaryCount++;
                                             rs.MoveNext();
@@ -587,6 +589,7 @@ namespace Subiekt_excel_import
                                     int towaryCount = 0;
                                     while (!rs.EOF)
                                     {
+                                        towar?.Zamknij();
                                         towar = towaryManager.Wczytaj(rs.Fields["tw_Id"].Value);
                                         towaryCount++;
                                         rs.MoveNext();
@@ -617,6 +620,7 @@ namespace Subiekt_excel_import
                                     int towaryCount = 0;
                                     while (!rs.EOF)
                                     {
+                                        towar?.Zamknij();
                                         towar = towaryManager.Wczytaj(rs.Fields["tw_Id"].Value);
                                         towaryCount++;
                                         rs.MoveNext();
@@ -647,6 +651,7 @@ namespace Subiekt_excel_import
                                     int towaryCount = 0;
                                     while (!rs.EOF)
                                     {
+                                        towar?.Zamknij();
                                         towar = towaryManager.Wczytaj(rs.Fields["tw_Id"].Value);
                                         towaryCount++;
                                         rs.MoveNext();
@@ -677,6 +682,7 @@ namespace Subiekt_excel_import
                                     int towaryCount = 0;
                                     while (!rs.EOF)
                                     {
+                                        towar?.Zamknij();
                                         towar = towaryManager.Wczytaj(rs.Fields["tw_Id"].Value);
                                         towaryCount++;
                                         rs.MoveNext();
@@ -707,6 +713,7 @@ namespace Subiekt_excel_import
                                     int towaryCount = 0;
                                     while (!rs.EOF)
                                     {
+                                        towar?.Zamknij();
                                         towar = towaryManager.Wczytaj(rs.Fields["tw_Id"].Value);
                                         towaryCount++;
                                         rs.MoveNext();
@@ -737,6 +744,7 @@ namespace Subiekt_excel_import
                                     int towaryCount = 0;
                                     while (!rs.EOF)
                                     {
+                                        towar?.Zamknij();
                                         towar = towaryManager.Wczytaj(rs.Fields["tw_Id"].Value);
                                         towaryCount++;
                                         rs.MoveNext();
@@ -767,6 +775,7 @@ namespace Subiekt_excel_import
                                     int towaryCount = 0;
                                     while (!rs.EOF)
                                     {
+                                        towar?.Zamknij();
                                         towar = towaryManager.Wczytaj(rs.Fields["tw_Id"].Value);
                                         towaryCount++;
                                         rs.MoveNext();
@@ -797,6 +806,7 @@ namespace Subiekt_excel_import
                                     int towaryCount = 0;
                                     while (!rs.EOF)
                                     {
+                                        towar?.Zamknij();
                                         towar = towaryManager.Wczytaj(rs.Fields["tw_Id"].Value);
                                         towaryCount++;
                                         rs.MoveNext();
@@ -827,6 +837,7 @@ namespace Subiekt_excel_import
                                     int towaryCount = 0;
                                     while (!rs.EOF)
                                     {
+                                        towar?.Zamknij();
                                         towar = towaryManager.Wczytaj(rs.Fields["tw_Id"].Value);
                                         towaryCount++;
                                         rs.MoveNext();
@@ -857,6 +868,7 @@ namespace Subiekt_excel_import
                                     int towaryCount = 0;
                                     while (!rs.EOF)
                                     {
+                                        towar?.Zamknij();
                                         towar = towaryManager.Wczytaj(rs.Fields["tw_Id"].Value);
                                         towaryCount++;
                                         rs.MoveNext();
@@ -1071,32 +1083,32 @@ namespace Subiekt_excel_import
                             else if (dataGridView1.Rows[col].Cells[1].Value.ToString().Equals("Masa netto"))
                             {
                                 string s = dTable.Rows[wiersz].ItemArray[col]?.ToString()?.Trim();
-                                if (float.TryParse(s?.Replace(".", ","), out float v)) newMasaNetto = v;
+                                if (float.TryParse(s?.Replace(",", "."), NumberStyles.Float, CultureInfo.InvariantCulture, out float v)) newMasaNetto = v;
                             }
                             else if (dataGridView1.Rows[col].Cells[1].Value.ToString().Equals("Masa brutto"))
                             {
                                 string s = dTable.Rows[wiersz].ItemArray[col]?.ToString()?.Trim();
-                                if (float.TryParse(s?.Replace(".", ","), out float v)) newMasa = v;
+                                if (float.TryParse(s?.Replace(",", "."), NumberStyles.Float, CultureInfo.InvariantCulture, out float v)) newMasa = v;
                             }
                             else if (dataGridView1.Rows[col].Cells[1].Value.ToString().Equals("Głębokość"))
                             {
                                 string s = dTable.Rows[wiersz].ItemArray[col]?.ToString()?.Trim();
-                                if (float.TryParse(s?.Replace(".", ","), out float v)) newGlebokosc = v;
+                                if (float.TryParse(s?.Replace(",", "."), NumberStyles.Float, CultureInfo.InvariantCulture, out float v)) newGlebokosc = v;
                             }
                             else if (dataGridView1.Rows[col].Cells[1].Value.ToString().Equals("Szerokość"))
                             {
                                 string s = dTable.Rows[wiersz].ItemArray[col]?.ToString()?.Trim();
-                                if (float.TryParse(s?.Replace(".", ","), out float v)) newSzerokosc = v;
+                                if (float.TryParse(s?.Replace(",", "."), NumberStyles.Float, CultureInfo.InvariantCulture, out float v)) newSzerokosc = v;
                             }
                             else if (dataGridView1.Rows[col].Cells[1].Value.ToString().Equals("Wysokość"))
                             {
                                 string s = dTable.Rows[wiersz].ItemArray[col]?.ToString()?.Trim();
-                                if (float.TryParse(s?.Replace(".", ","), out float v)) newWysokosc = v;
+                                if (float.TryParse(s?.Replace(",", "."), NumberStyles.Float, CultureInfo.InvariantCulture, out float v)) newWysokosc = v;
                             }
                             else if (dataGridView1.Rows[col].Cells[1].Value.ToString().Equals("Objętość"))
                             {
                                 string s = dTable.Rows[wiersz].ItemArray[col]?.ToString()?.Trim();
-                                if (float.TryParse(s?.Replace(".", ","), out float v)) newObjetosc = v;
+                                if (float.TryParse(s?.Replace(",", "."), NumberStyles.Float, CultureInfo.InvariantCulture, out float v)) newObjetosc = v;
                             }
                         }
 
@@ -1723,6 +1735,7 @@ namespace Subiekt_excel_import
                 }
                 catch (Exception exWiersz)
                 {
+                    try { towar?.Zamknij(); } catch { }
                     wDoBazy.nr = wiersz + 1;
                     if (wDoBazy.nazwaTw == null) { wDoBazy.nazwaTw = "(---)"; wDoBazy.symbol = "(---)"; }
 

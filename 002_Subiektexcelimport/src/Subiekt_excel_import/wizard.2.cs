@@ -139,7 +139,10 @@ namespace Subiekt_excel_import
 					if (index1 == 1 || index1 == num)
 					{
 						if (((ExcelRangeBase)((ExcelWorksheet)oSheet).Cells[index1, index2]).Value != null)
-							dataTable.Columns.Add(((ExcelRangeBase)((ExcelWorksheet)oSheet).Cells[index1, index2]).Value.ToString());
+						{
+							string nazwa = ((ExcelRangeBase)((ExcelWorksheet)oSheet).Cells[index1, index2]).Value.ToString();
+							dataTable.Columns.Add(dataTable.Columns.Contains(nazwa) ? nazwa + index2 : nazwa);
+						}
 						else
 							dataTable.Columns.Add("");
 					}
@@ -174,7 +177,7 @@ namespace Subiekt_excel_import
 				dataTable = genericParserAdapter.GetDataTable();
 			}
 			DataRow row = dataTable.NewRow();
-			for (int index = 0; index < dataTable.Columns.Count; ++index)
+			for (int index = 0; index < dataTable.Columns.Count && dataTable.Rows.Count > 0; ++index)
 				row[index] = (object)dataTable.Rows[0][index].ToString();
 			return dataTable;
 		}
@@ -260,11 +263,11 @@ namespace Subiekt_excel_import
 				{
 					for (int index = 0; index < this.dTable.Columns.Count; ++index)
 					{
-						string str = this.dTable.Rows[0][index].ToString();
+						string str = this.dTable.Rows.Count > 0 ? this.dTable.Rows[0][index].ToString() : "";
 						if (str == "")
 							str = "Kolumna " + (index + 1).ToString();
 						if (this.dTable.Rows.Count > 0 && str != "")
-							this.dTable.Columns[index].ColumnName = str;
+							this.dTable.Columns[index].ColumnName = this.dTable.Columns.Contains(str) && this.dTable.Columns.IndexOf(str) != index ? str + (index + 1) : str;
 					}
 					if (this.dTable.Rows.Count > 0)
 					{
@@ -284,6 +287,7 @@ namespace Subiekt_excel_import
 			}
 			catch (Exception ex)
 			{
+				this.excelConn?.Close();
 				int num = (int)MessageBox.Show(ex.Message);
 			}
 		}

@@ -502,7 +502,8 @@ namespace Subiekt_excel_import
             comboBoxRozpoznajTw.SelectedIndex = 0;
             comboBoxGdyBrakTw.SelectedIndex = 0;
 
-            comboBoxMagazyn.SelectedIndex = 0; // Ustaw pierwszy magazyn
+            if (comboBoxMagazyn.Items.Count > 0)
+                comboBoxMagazyn.SelectedIndex = 0; // Ustaw pierwszy magazyn
 
             // Domyślnie wybierz walutę PLN jeśli istnieje
             var walutaPLN = waluty.FirstOrDefault(x => x.Symbol.Trim().ToUpper() == "PLN");
@@ -545,6 +546,13 @@ namespace Subiekt_excel_import
             };
         }
 
+        // brakujące części numeru wersji liczone jako 0, np. "3.6" to "3.6.0.0"
+        private static Version PelnaWersja(string tekst)
+        {
+            Version v = Version.Parse(tekst);
+            return new Version(v.Major, v.Minor, Math.Max(v.Build, 0), Math.Max(v.Revision, 0));
+        }
+
         private void PobierzInfoWersj()
         {
 
@@ -562,8 +570,8 @@ namespace Subiekt_excel_import
                     {
                         try
                         {
-                            int wersjaZainstalowana = Int32.Parse(wersjaAtualna.Replace(".", ""));
-                            int wersjaNajnowsza = Int32.Parse(infoOWersji[0].Replace(".", ""));
+                            Version wersjaZainstalowana = PelnaWersja(wersjaAtualna);
+                            Version wersjaNajnowsza = PelnaWersja(infoOWersji[0]);
 
                             this.Invoke((MethodInvoker)delegate
                             {

@@ -462,7 +462,7 @@ namespace Subiekt_excel_import
             if (foundVAT == null)
             {
                 decimal stawkaDec = decimal.MinusOne;
-                if (decimal.TryParse(wartosc.Replace(".", ",").Replace("%", ""), out stawkaDec))
+                if (decimal.TryParse(wartosc.Replace(",", ".").Replace("%", ""), System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out stawkaDec))
                 {
                     if (stawkaDec < 1)
                         stawkaDec *= 100;
@@ -609,10 +609,15 @@ namespace Subiekt_excel_import
 
         private void buttonZapiszSchemat_Click(object sender, EventArgs e)
         {
+            if (dataGridView1.Rows.Count == 0)
+            {
+                MessageBox.Show("Musisz najpierw wczytać plik z danymi, które chcesz importować (Excel lub CSV).");
+                return;
+            }
             string schemat = "";
             for (int i = 0; i < dataGridView1.Rows.Count; i++)
             {
-                schemat += "\"" + dataGridView1.Rows[i].Cells[1].Value.ToString() + "\";";
+                schemat += "\"" + (dataGridView1.Rows[i].Cells[1].Value ?? "---").ToString() + "\";";
             }
             schemat = schemat.Remove(schemat.Length - 1);
 
@@ -640,7 +645,7 @@ namespace Subiekt_excel_import
         {
             if (dataGridView1.Rows.Count > 0)
             {
-                OpenFileDialog openFileDialog = new OpenFileDialog();
+                using OpenFileDialog openFileDialog = new OpenFileDialog();
                 openFileDialog.Filter = "Plik schematu importu |*.impsch";
                 openFileDialog.FilterIndex = 1;
                 openFileDialog.RestoreDirectory = true;
@@ -662,7 +667,7 @@ namespace Subiekt_excel_import
                             }
                             if (warunekIloscKol)
                             {
-                                for (int i = 0; i < liczbaKolumn; i++)
+                                for (int i = 0; i < liczbaKolumn && i < dataGridView1.Rows.Count; i++)
                                 {
                                     (dataGridView1.Rows[i].Cells[1] as DataGridViewComboBoxCell).Value = schematDT.Rows[0][i].ToString();
                                 }
