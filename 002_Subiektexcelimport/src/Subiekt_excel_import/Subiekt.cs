@@ -935,26 +935,6 @@ namespace Subiekt_excel_import
             
         }
 
-        private decimal get_stawkaVat(int tw_Id)
-        {
-            try
-            {
-                 int idVat = get_vatSprzedazyId(tw_Id);
-                 decimal stawka = decimal.MinusOne;
-                 string sqlQuery = "SELECT vat_Stawka FROM [dbo].[sl_StawkaVAT] WHERE vat_Id = " + idVat.ToString();
-                 SqlCommand c = new SqlCommand(sqlQuery, conn);
-                 SqlDataReader r = c.ExecuteReader();
-                 r.Read();
-                 stawka = (decimal)r["vat_Stawka"];
-                r.Close();
-                return stawka;
-            }
-            catch (Exception)
-            {
-                 throw new SystemException("Błąd podczas znajdowania stawki VAT dla tego towaru.");
-            }
-        }
-
         private int get_vatId(decimal stawka)
         {
             try
