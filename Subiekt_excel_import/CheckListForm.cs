@@ -76,11 +76,11 @@ namespace Subiekt_excel_import
         {
             if (typ == true)    // jeżeli się wczytało
             {
-                dataGridView1.Rows.Add(new object[] { (object)this.rowIndex, (object)symbol, (object)nazwaTw, (object)"Wczytano" });
+                dataGridView1.Rows.Add(new object[] { this.rowIndex, symbol, nazwaTw, "Wczytano" });
             }
             else                // jeżeli się importowało oraz wczytało
             {
-                dataGridView1.Rows.Add(new object[] { (object)this.rowIndex, (object)symbol, (object)nazwaTw, (object)"Import + Wczytano" });
+                dataGridView1.Rows.Add(new object[] { this.rowIndex, symbol, nazwaTw, "Import + Wczytano" });
             }
 
 
@@ -98,7 +98,7 @@ namespace Subiekt_excel_import
         {
             if (usuniety)
             {
-                dataGridView1.Rows.Add(new object[] { (object)this.rowIndex, (object)symbol, (object)nazwaTw, (object)"Usunięto" });
+                dataGridView1.Rows.Add(new object[] { this.rowIndex, symbol, nazwaTw, "Usunięto" });
             }
             else
             {
@@ -132,11 +132,11 @@ namespace Subiekt_excel_import
         {
             if (typ == true)    // jeżeli się wczytało
             {
-                dataGridView1.Rows.Add(new object[] { (object)this.rowIndex, (object)symbol, (object)nazwaTw, (object)"Wczytano" });
+                dataGridView1.Rows.Add(new object[] { this.rowIndex, symbol, nazwaTw, "Wczytano" });
             }
             else                // jeżeli się importowało oraz wczytało
             {
-                dataGridView1.Rows.Add(new object[] { (object)this.rowIndex, (object)symbol, (object)nazwaTw, (object)"Import + Wczytano" });
+                dataGridView1.Rows.Add(new object[] { this.rowIndex, symbol, nazwaTw, "Import + Wczytano" });
             }
 
             // stylizacje kolumn
@@ -260,7 +260,7 @@ namespace Subiekt_excel_import
         public int dodajInfo(string nazwaTw, string symbol, string error)
         {
             // Dodanie nowego wiersza z informacjami o błędzie - nie ma tutaj znaczenia typ, błędy występują albo podczas importu, albo podczas wczytywania
-            dataGridView1.Rows.Add(new object[] { (object)this.rowIndex, (object)symbol, (object)nazwaTw, (object)"Błąd" });
+            dataGridView1.Rows.Add(new object[] { this.rowIndex, symbol, nazwaTw, "Błąd" });
 
             // stylizacje kolumn
             dataGridView1.Rows[this.rowIndex - 1].Cells[3].Style.ForeColor = Color.Red;

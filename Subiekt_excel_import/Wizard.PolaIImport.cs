@@ -63,9 +63,9 @@ namespace Subiekt_excel_import
 
             ComboboxLista.Add(new ComboBoxItemData("---", false, true));
 
-            List<ComboBoxItemData> testComboboxLista = ComboboxLista.OrderBy(x => x.Nazwa == "---" ? 0 : x.DlaAllIn ? 2 : 1).ThenBy(x => x.Nazwa, StringComparer.CurrentCultureIgnoreCase).ToList();
+            List<ComboBoxItemData> posortowanaLista = ComboboxLista.OrderBy(x => x.Nazwa == "---" ? 0 : x.DlaAllIn ? 2 : 1).ThenBy(x => x.Nazwa, StringComparer.CurrentCultureIgnoreCase).ToList();
             ComboboxLista.Clear();
-            ComboboxLista.AddRange(testComboboxLista);
+            ComboboxLista.AddRange(posortowanaLista);
         }
 
         private void importBtn_Click(object sender, EventArgs e)

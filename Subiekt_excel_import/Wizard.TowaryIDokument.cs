@@ -15,9 +15,8 @@ namespace Subiekt_excel_import
 {
     public partial class Wizard : Form
     {
-        private int importProgressChanged(int valueIn, WiadomoscDoBG wdBGIn)
+        private int importProgressChanged(int valueIn, WiadomoscDoBG wdBG)
         {
-            WiadomoscDoBG wdBG = wdBGIn;
             progressBar1.Value = valueIn;
             if (wdBG.nr == wdBG.suma)
             {
@@ -33,7 +32,7 @@ namespace Subiekt_excel_import
                 {
                     if (wdBG.analizaOstatniaDostawa != null)
                     {
-                        return checkFrom.dodajInfo(wdBG.nazwaTw, wdBG.symbol, wdBG.typ, (string)null, wdBG.analizaOstatniaDostawa, wdBG.cenaZPliku,
+                        return checkFrom.dodajInfo(wdBG.nazwaTw, wdBG.symbol, wdBG.typ, null, wdBG.analizaOstatniaDostawa, wdBG.cenaZPliku,
                             wdBG.cenaOstatnia, wdBG.analizaMinDostawa, wdBG.analizaMaxDostawa, wdBG.analizaKartotekowa);
                     }
                     else

@@ -197,7 +197,7 @@ namespace Subiekt_excel_import
                         Nazwa = (pola["pwp_Nazwa"].Value ?? "").ToString().Trim(),
                         Typ = (int)pola["pwp_Typ"].Value,
                         IdSlownika = pola["pwp_IdSlownika"].Value is DBNull ? 0 : Convert.ToInt32(pola["pwp_IdSlownika"].Value),
-                        DlugoscMax = (int)pola["pwp_Typ"].Value == 3 ? (int)pola["pwp_Format"].Value : 0
+                        DlugoscMax = (int)pola["pwp_Typ"].Value == PoleWlasneDokumentu.TypTekst ? (int)pola["pwp_Format"].Value : 0
                     };
                     if (pole.Nazwa.Length > 0)
                         polaWlasneDokumentow.Add(pole);
@@ -237,7 +237,7 @@ namespace Subiekt_excel_import
             foreach (var kol in new[] { KolumnaUwagi, KolumnaTytul, KolumnaPodtytul, KolumnaKategoria, KolumnaOdebral, KolumnaKursWaluty, KolumnaFlaga, KolumnaKomentarzFlagi })
                 lista.Add(new ComboBoxItemData(kol, dlaAllIn: true, jestMulti: false));
             foreach (string nazwaPola in polaWlasneDokumentow.Select(p => p.Nazwa).Distinct(StringComparer.OrdinalIgnoreCase))
-                lista.Add(new ComboBoxItemData("Dokument-Pole własne: " + nazwaPola, dlaAllIn: true, jestMulti: false));
+                lista.Add(new ComboBoxItemData(PoleWlasneDokumentu.PrefiksKolumny + nazwaPola, dlaAllIn: true, jestMulti: false));
         }
 
         private const string RaportDokument = "Dokument";
@@ -293,8 +293,8 @@ namespace Subiekt_excel_import
                     case KolumnaFlaga: n.Flaga = wartosc; break;
                     case KolumnaKomentarzFlagi: n.KomentarzFlagi = wartosc; break;
                     default:
-                        if (cel.StartsWith("Dokument-Pole własne: ", StringComparison.Ordinal))
-                            n.UstawPoleWlasne(cel.Substring("Dokument-Pole własne: ".Length), wartosc);
+                        if (cel.StartsWith(PoleWlasneDokumentu.PrefiksKolumny, StringComparison.Ordinal))
+                            n.UstawPoleWlasne(cel.Substring(PoleWlasneDokumentu.PrefiksKolumny.Length), wartosc);
                         break;
                 }
             }
@@ -439,7 +439,7 @@ namespace Subiekt_excel_import
         /// <summary>Wartość pola własnego wg wpisanego tekstu. Dla pola słownikowego zwraca Id pozycji słownika o podanej nazwie (gdy jest), w przeciwnym razie tekst.</summary>
         private string TekstPolaWlasnego(PoleWlasneDokumentu definicja, string tekst)
         {
-            if (definicja.Typ != 5)    //pole zwykłe — tekst przekazywany wprost
+            if (definicja.Typ != PoleWlasneDokumentu.TypSlownik)    //pole zwykłe — tekst przekazywany wprost
                 return tekst;
             PozycjaSlownikaWlasnego? pozycja = slownikiWlasne.FirstOrDefault(s => s.SlownikId == definicja.IdSlownika
                                                                                 && string.Equals(s.Nazwa, tekst.Trim(), StringComparison.OrdinalIgnoreCase));

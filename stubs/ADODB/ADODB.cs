@@ -29,19 +29,8 @@ namespace ADODB
         public void Close() => Sqlite.Close();
     }
 
-    /// <summary>Interfejs zestawu rekordów (program rzutuje na niego obiekt RecordsetClass).</summary>
-    public interface _Recordset
-    {
-        CursorLocationEnum CursorLocation { get; set; }
-        bool EOF { get; }
-        Fields Fields { get; }
-        void Open(object Source, object ActiveConnection, CursorTypeEnum CursorType, LockTypeEnum LockType, int Options = -1);
-        void MoveNext();
-        void Close();
-    }
-
     /// <summary>Zestaw rekordów: Open wykonuje zapytanie i zapamiętuje wszystkie jego wiersze.</summary>
-    public class Recordset : _Recordset
+    public class Recordset
     {
         private readonly List<string> nazwy = new List<string>();
         private readonly List<string> typy = new List<string>();
