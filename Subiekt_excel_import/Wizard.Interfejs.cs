@@ -1,5 +1,5 @@
 using ADODB;
-using Application_excel_import;
+using Subiekt_excel_import.Forms;
 using System;
 using System.Data;
 using System.Diagnostics;

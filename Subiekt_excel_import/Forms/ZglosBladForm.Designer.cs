@@ -1,4 +1,4 @@
-namespace Application_excel_import
+namespace Subiekt_excel_import.Forms
 {
     partial class ZglosBladForm
     {

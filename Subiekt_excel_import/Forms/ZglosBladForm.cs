@@ -1,9 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.Windows.Forms;
-using Subiekt_excel_import;
 
-namespace Application_excel_import
+namespace Subiekt_excel_import.Forms
 {
     /// <summary>
     /// Okno zgłoszenia błędu do producenta (wiadomość e-mail przez program pocztowy).

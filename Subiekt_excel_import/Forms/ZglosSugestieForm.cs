@@ -1,6 +1,4 @@
-using Subiekt_excel_import;
-
-namespace Application_excel_import
+namespace Subiekt_excel_import.Forms
 {
     /// <summary>
     /// Okno wysłania sugestii do producenta (wiadomość e-mail przez program pocztowy).
