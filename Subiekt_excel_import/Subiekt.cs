@@ -434,7 +434,7 @@ namespace Subiekt_excel_import
         }
         public List<string> getNazwyCen()
         {
-            List<string> tmp = new List<string>();
+            List<string> nazwyCen = new List<string>();
             try
             {
                 SqlDataReader r = null;
@@ -453,7 +453,7 @@ namespace Subiekt_excel_import
                 r.Read();
                 for (int i = 0; i < r.FieldCount; i++)
                 {
-                    tmp.Add(r.GetString(i));
+                    nazwyCen.Add(r.GetString(i));
                 }
                 r.Close();
             }
@@ -461,7 +461,7 @@ namespace Subiekt_excel_import
             {
                 return null;
             }
-            return tmp;
+            return nazwyCen;
         }
         public void dodajTowar()
         {
@@ -558,102 +558,102 @@ namespace Subiekt_excel_import
             {
                 try
                 {
-                    string query5 = "INSERT INTO [dbo].[tw__Towar] (";
+                    string zapytanieTowaru = "INSERT INTO [dbo].[tw__Towar] (";
 
                     for(short i=0; i<(insertTowar.Count - 2); i++)
                     {
-                        query5 += insertTowar.Keys.ElementAt(i).ToString();
+                        zapytanieTowaru += insertTowar.Keys.ElementAt(i);
                         if (i < insertTowar.Count - 3)//vat sprzedaz i vat zakup podane osobno
                         {
-                            query5 += ", ";
+                            zapytanieTowaru += ", ";
                         }
                         else
                         {
-                            query5 += ") ";
+                            zapytanieTowaru += ") ";
                         }
                     }
-                    query5 += " VALUES (";
-                    List<SqlParameter> p5 = new List<SqlParameter>();
+                    zapytanieTowaru += " VALUES (";
+                    List<SqlParameter> parametryTowaru = new List<SqlParameter>();
                     for (short i = 0; i < (insertTowar.Count - 2); i++)
                     {
-                        query5 += Parametr(p5, insertTowar.Values.ElementAt(i));
+                        zapytanieTowaru += Parametr(parametryTowaru, insertTowar.Values.ElementAt(i));
                         if (i < insertTowar.Count - 3)
                         {
-                            query5 += ", ";
+                            zapytanieTowaru += ", ";
                         }
                         else
                         {
-                            query5 += ") ";
+                            zapytanieTowaru += ") ";
                         }
                     }
 
-                    SqlCommand cmd5 = new SqlCommand(query5, cnn, transaction);
-                    cmd5.Parameters.AddRange(p5.ToArray());
-                    cmd5.ExecuteNonQuery();
+                    SqlCommand polecenieTowaru = new SqlCommand(zapytanieTowaru, cnn, transaction);
+                    polecenieTowaru.Parameters.AddRange(parametryTowaru.ToArray());
+                    polecenieTowaru.ExecuteNonQuery();
 
 
-                    string query7 = "INSERT INTO [dbo].[tw_Cena] (";
+                    string zapytanieCeny = "INSERT INTO [dbo].[tw_Cena] (";
                     for (short i = 0; i < insertCena.Count; i++)
                     {
-                        query7 += insertCena.Keys.ElementAt(i).ToString();
+                        zapytanieCeny += insertCena.Keys.ElementAt(i);
                         if (i < insertCena.Count - 1)
                         {
-                            query7 += ", ";
+                            zapytanieCeny += ", ";
                         }
                         else
                         {
-                            query7 += ") ";
+                            zapytanieCeny += ") ";
                         }
                     }
-                    query7 += " VALUES (";
-                    List<SqlParameter> p7 = new List<SqlParameter>();
+                    zapytanieCeny += " VALUES (";
+                    List<SqlParameter> parametryCeny = new List<SqlParameter>();
                     for (short i = 0; i < insertCena.Count; i++)
                     {
-                        query7 += Parametr(p7, insertCena.Values.ElementAt(i));
+                        zapytanieCeny += Parametr(parametryCeny, insertCena.Values.ElementAt(i));
                         if (i < insertCena.Count - 1)
                         {
-                            query7 += ", ";
+                            zapytanieCeny += ", ";
                         }
                         else
                         {
-                            query7 += ") ";
+                            zapytanieCeny += ") ";
                         }
                     }
 
-                    SqlCommand cmd7 = new SqlCommand(query7, cnn, transaction);
-                    cmd7.Parameters.AddRange(p7.ToArray());
-                    cmd7.ExecuteNonQuery();
+                    SqlCommand polecenieCeny = new SqlCommand(zapytanieCeny, cnn, transaction);
+                    polecenieCeny.Parameters.AddRange(parametryCeny.ToArray());
+                    polecenieCeny.ExecuteNonQuery();
 
-                    string query6 = "INSERT INTO [dbo].[tw_Stan] (";
+                    string zapytanieStanu = "INSERT INTO [dbo].[tw_Stan] (";
                     for (short i = 0; i < insertStan.Count; i++)
                     {
-                        query6 += insertStan.Keys.ElementAt(i).ToString();
+                        zapytanieStanu += insertStan.Keys.ElementAt(i);
                         if (i < insertStan.Count - 1)
                         {
-                            query6 += ", ";
+                            zapytanieStanu += ", ";
                         }
                         else
                         {
-                            query6 += ") ";
+                            zapytanieStanu += ") ";
                         }
                     }
-                    query6 += " VALUES (";
-                    List<SqlParameter> p6 = new List<SqlParameter>();
+                    zapytanieStanu += " VALUES (";
+                    List<SqlParameter> parametryStanu = new List<SqlParameter>();
                     for (short i = 0; i < insertStan.Count; i++)
                     {
-                        query6 += Parametr(p6, insertStan.Values.ElementAt(i));
+                        zapytanieStanu += Parametr(parametryStanu, insertStan.Values.ElementAt(i));
                         if (i < insertStan.Count - 1)
                         {
-                            query6 += ", ";
+                            zapytanieStanu += ", ";
                         }
                         else
                         {
-                            query6 += ") ";
+                            zapytanieStanu += ") ";
                         }
                     }
-                    SqlCommand cmd6 = new SqlCommand(query6, cnn, transaction);
-                    cmd6.Parameters.AddRange(p6.ToArray());
-                    cmd6.ExecuteNonQuery();
+                    SqlCommand polecenieStanu = new SqlCommand(zapytanieStanu, cnn, transaction);
+                    polecenieStanu.Parameters.AddRange(parametryStanu.ToArray());
+                    polecenieStanu.ExecuteNonQuery();
 
                     transaction.Commit();
                 }
@@ -830,53 +830,53 @@ namespace Subiekt_excel_import
             }
             try
             {
-                string query = "UPDATE [dbo].[tw__Towar] "
+                string zapytanieTowaru = "UPDATE [dbo].[tw__Towar] "
                               + "SET ";
-                List<SqlParameter> p = new List<SqlParameter>();
+                List<SqlParameter> parametryTowaru = new List<SqlParameter>();
                 short changes = 0;
                 for (short i = 0; i < updateTowar.Count - 2; i++)
                 {
                     if(updateTowar.Values.ElementAt(i) != null)
                     {
-                        query += updateTowar.Keys.ElementAt(i).ToString();
-                        query += " = ";
-                        query += Parametr(p, updateTowar.Values.ElementAt(i));
-                        query += ", ";
+                        zapytanieTowaru += updateTowar.Keys.ElementAt(i);
+                        zapytanieTowaru += " = ";
+                        zapytanieTowaru += Parametr(parametryTowaru, updateTowar.Values.ElementAt(i));
+                        zapytanieTowaru += ", ";
                         changes++;
                     }
                 }
                 //rozpatrzenie przypadku, gdy nie wprowadzono żadnych zmian
                 if (changes > 0)
                 {
-                    query = query.Remove(query.Length - 2);//usuniecie spacji i przecinka na koncu
-                    query += " WHERE tw_Id = " + tw_Id.ToString();
-                    SqlCommand command = new SqlCommand(query, cnn, transaction);
-                    command.Parameters.AddRange(p.ToArray());
+                    zapytanieTowaru = zapytanieTowaru.Remove(zapytanieTowaru.Length - 2);//usuniecie spacji i przecinka na koncu
+                    zapytanieTowaru += " WHERE tw_Id = " + tw_Id.ToString();
+                    SqlCommand command = new SqlCommand(zapytanieTowaru, cnn, transaction);
+                    command.Parameters.AddRange(parametryTowaru.ToArray());
                     command.ExecuteNonQuery();
                 }
 
-                string query2 = "UPDATE [dbo].[tw_Cena] "
+                string zapytanieCeny = "UPDATE [dbo].[tw_Cena] "
                                 +" SET ";
-                List<SqlParameter> p2 = new List<SqlParameter>();
+                List<SqlParameter> parametryCeny = new List<SqlParameter>();
                 changes = 0;
                 for (short i = 0; i < updateCena.Count; i++)
                 {
                     if(updateCena.Values.ElementAt(i) != null)
                     {
-                        query2 += updateCena.Keys.ElementAt(i).ToString();
-                        query2 += " = ";
-                        query2 += Parametr(p2, updateCena.Values.ElementAt(i));
-                        query2 += ", ";
+                        zapytanieCeny += updateCena.Keys.ElementAt(i);
+                        zapytanieCeny += " = ";
+                        zapytanieCeny += Parametr(parametryCeny, updateCena.Values.ElementAt(i));
+                        zapytanieCeny += ", ";
                         changes++;
                     }
                 }
                 //rozpatrzenie przypadku, gdy nie wprowadzono żadnych zmian
                 if (changes > 0)
                 {
-                    query2 = query2.Remove(query2.Length - 2);//usuniecie spacji i przecinka na koncu
-                    query2 += " WHERE tc_IdTowar = " + tw_Id.ToString();
-                    SqlCommand command = new SqlCommand(query2, cnn, transaction);
-                    command.Parameters.AddRange(p2.ToArray());
+                    zapytanieCeny = zapytanieCeny.Remove(zapytanieCeny.Length - 2);//usuniecie spacji i przecinka na koncu
+                    zapytanieCeny += " WHERE tc_IdTowar = " + tw_Id.ToString();
+                    SqlCommand command = new SqlCommand(zapytanieCeny, cnn, transaction);
+                    command.Parameters.AddRange(parametryCeny.ToArray());
                     command.ExecuteNonQuery();
                 }
                 transaction.Commit();
@@ -1154,7 +1154,7 @@ namespace Subiekt_excel_import
                 throw new SystemException(e.Message);
             }
         }
-        public int znajdzPoSymboluDostawcy(String symbolD)
+        public int znajdzPoSymboluDostawcy(String symbolDostawcy)
         {
             //zwraca tw_Id
             try
@@ -1162,7 +1162,7 @@ namespace Subiekt_excel_import
 
                 SqlDataReader r = null;
                 List<SqlParameter> p = new List<SqlParameter>();
-                string sqlQuery = "SELECT COUNT(tw_Id) AS 'SUMA' FROM [dbo].[tw__Towar] WHERE tw_DostSymbol =" + Parametr(p, symbolD) + ";";
+                string sqlQuery = "SELECT COUNT(tw_Id) AS 'SUMA' FROM [dbo].[tw__Towar] WHERE tw_DostSymbol =" + Parametr(p, symbolDostawcy) + ";";
                 SqlCommand c = new SqlCommand(sqlQuery, conn);
                 c.Parameters.AddRange(p.ToArray());
                 r = c.ExecuteReader();
@@ -1180,7 +1180,7 @@ namespace Subiekt_excel_import
                 }
                 r.Dispose();
                 p.Clear();
-                sqlQuery = "SELECT tw_Id FROM [dbo].[tw__Towar] WHERE tw_DostSymbol = " + Parametr(p, symbolD) + ";";
+                sqlQuery = "SELECT tw_Id FROM [dbo].[tw__Towar] WHERE tw_DostSymbol = " + Parametr(p, symbolDostawcy) + ";";
                 SqlCommand c2 = new SqlCommand(sqlQuery, conn);
                 c2.Parameters.AddRange(p.ToArray());
                 r = c2.ExecuteReader();

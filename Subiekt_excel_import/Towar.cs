@@ -23,9 +23,9 @@ namespace Subiekt_excel_import
         public string Uwagi;
         public string Aktywny;
         public decimal StawkaVatSprzedazy;
-        public decimal StawlaVatZakupu;
+        public decimal StawkaVatZakupu;
         public SqlConnection conn;
-        private int i_c;
+        private int liczbaCech;
 
         public void ustawTowar(string symbol, string nazwa, int rodzaj, string jm, decimal vat)
         {
@@ -34,17 +34,17 @@ namespace Subiekt_excel_import
             RodzajId = rodzaj;
             JednostkaMiary = jm;
             StawkaVatSprzedazy = vat;
-            StawlaVatZakupu = vat;
+            StawkaVatZakupu = vat;
         }
 
         public void dodajCeche(string cecha)
         {
-            if (i_c < 8)
+            if (liczbaCech < 8)
             {
-                this.Cechy[i_c] = cecha;
+                this.Cechy[liczbaCech] = cecha;
             }
 
-            i_c++;
+            liczbaCech++;
         }
     }
 }

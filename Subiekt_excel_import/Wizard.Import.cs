@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using InsERT;
 using System.Resources;
-using System.Threading;
 using System.Drawing;
 using System.Data.OleDb;
 using ADODB;
@@ -23,15 +22,15 @@ namespace Subiekt_excel_import
             try
             { 
             
-                if (checkFrom != null)
+                if (checkForm != null)
             {
-                checkFrom.Dispose();
-                checkFrom = null;
+                checkForm.Dispose();
+                checkForm = null;
             }
             }
             catch (Exception) { }
 
-            checkFrom = new CheckListForm();
+            checkForm = new CheckListForm();
 
 
             if (comboBoxRozpoznajTw.SelectedItem.Equals("Symbol"))
@@ -124,7 +123,7 @@ namespace Subiekt_excel_import
                 else
                 {
                     // info poza listą wierszy produktów - musi trafić do raportu końcowego z dokładnym komunikatem
-                    checkFrom.dodajInfo(RaportDokument, "Nie znaleziono magazynu podanego w pliku: " + magZPliku);
+                    checkForm.dodajInfo(RaportDokument, "Nie znaleziono magazynu podanego w pliku: " + magZPliku);
                 }
             }
             if (!magFromPlik && comboBoxMagazyn.SelectedValue != null)
@@ -159,12 +158,12 @@ namespace Subiekt_excel_import
             Subiekt_excel_import.Profile.NaglowekDokumentu naglowek = null;
 
 
-            InsERT.InwentaryzacjaManager imigMenager = sub.InwentaryzacjaManager;
+            InsERT.InwentaryzacjaManager inwentaryzacjaManager = sub.InwentaryzacjaManager;
             if (przygotowanyDokument == null)
             {
                 if (comboBoxTypDokumentu.Text == "(IW) Inwentaryzacja")
                 {
-                    dokMM = imigMenager.Dodaj(dateTimePickerDataWystawienia.Value.ToShortDateString());
+                    dokMM = inwentaryzacjaManager.Dodaj(dateTimePickerDataWystawienia.Value.ToShortDateString());
                     dokMM.DataWystawienia = dateTimePickerDataWystawienia.Value;
                 }
                 else
@@ -226,7 +225,7 @@ namespace Subiekt_excel_import
                     }
                     else
                     {
-                        checkFrom.dodajInfo(RaportDokument, "Nie znaleziono kontrahenta podanego w pliku: " + kontrahentZPliku);
+                        checkForm.dodajInfo(RaportDokument, "Nie znaleziono kontrahenta podanego w pliku: " + kontrahentZPliku);
                     }
                 }
                 if (!kontrahentFromPlik && khTextBox.ForeColor == Color.Green)
@@ -262,7 +261,7 @@ namespace Subiekt_excel_import
                 {
                     if (!string.IsNullOrWhiteSpace(dataWyStr))
                     {
-                        checkFrom.dodajInfo(RaportDokument, "Nieprawidłowy format daty wystawienia w pliku: " + dataWyStr);
+                        checkForm.dodajInfo(RaportDokument, "Nieprawidłowy format daty wystawienia w pliku: " + dataWyStr);
                     }
                     suDok.DataWystawienia = dateTimePickerDataWystawienia.Value;
                     suDok.DataOtrzymania = dateTimePickerDataWystawienia.Value;
@@ -274,7 +273,7 @@ namespace Subiekt_excel_import
                     dataMagDate = dateTimePickerDataMagazynowa.Value;
                     if (!string.IsNullOrWhiteSpace(dataMaStr))
                     {
-                        checkFrom.dodajInfo(RaportDokument, "Nieprawidłowy format daty magazynowej w pliku: " + dataMaStr);
+                        checkForm.dodajInfo(RaportDokument, "Nieprawidłowy format daty magazynowej w pliku: " + dataMaStr);
                     }
                 }
                 try { suDok.DataMagazynowa = dataMagDate; } catch { }
@@ -337,7 +336,7 @@ namespace Subiekt_excel_import
                 }
                 catch (Exception exForma)
                 {
-                    checkFrom.dodajInfo(RaportDokument, "Nie udało się przypisać Formy Dokumentu. Możliwe, że ten typ dokumentu nie obsługuje tego pola. Błąd: " + exForma.Message);
+                    checkForm.dodajInfo(RaportDokument, "Nie udało się przypisać Formy Dokumentu. Możliwe, że ten typ dokumentu nie obsługuje tego pola. Błąd: " + exForma.Message);
                 }
 
 
@@ -347,8 +346,7 @@ namespace Subiekt_excel_import
                     suDok.StatusDokumentu = false;
                 }
 
-                object rodzTransObj = comboBoxRodzajTransakcji.SelectedValue;
-                if (rodzTransObj is int rodzTransInt)
+                if (comboBoxRodzajTransakcji.SelectedValue is int rodzTransInt)
                 {
                     suDok.TransakcjaRodzajOperacjiVat = rodzTransInt;
                 }
@@ -378,7 +376,7 @@ namespace Subiekt_excel_import
                     }
                     else
                     {
-                        checkFrom.dodajInfo(RaportDokument, "Nie znaleziono waluty podanej w pliku: " + walutaZPliku);
+                        checkForm.dodajInfo(RaportDokument, "Nie znaleziono waluty podanej w pliku: " + walutaZPliku);
                     }
                 }
                 if (symWaluty == null && comboBoxWaluta.SelectedValue != null)
@@ -446,7 +444,6 @@ namespace Subiekt_excel_import
 
                 try
                 {
-                    string coDziesietny = Thread.CurrentThread.CurrentCulture.NumberFormat.CurrencyDecimalSeparator;
                     switch (kluczUpdatu)
                     {
                         case "Symbol":
@@ -886,7 +883,7 @@ namespace Subiekt_excel_import
 
                         default:
                             wDoBazy.wiadomosc += "Nie znaleziono klucza według, którego ma być wyszukiwany towar; ";
-                            throw new Exception(wDoBazy.wiadomosc.ToString());
+                            throw new Exception(wDoBazy.wiadomosc);
                     }
                     // Pobieram dane z datagrida z bieżącego wiersza importu
                     try
@@ -938,9 +935,7 @@ namespace Subiekt_excel_import
                             }
                             else if (dataGridView1.Rows[col].Cells[1].Value.ToString().Equals("JednostkaMiary"))
                             {
-                                string jednostkaMiaryStr = dTable.Rows[wiersz].ItemArray[col].ToString();
-
-                                jednostkaMiary = jednostkaMiaryStr;
+                                jednostkaMiary = dTable.Rows[wiersz].ItemArray[col].ToString();
 
                             }
                             else if (dataGridView1.Rows[col].Cells[1].Value.ToString().Equals("Opis pozycji"))
@@ -1417,27 +1412,22 @@ namespace Subiekt_excel_import
                         decimal? poprzedniaCena = null;
                         decimal? minCena = null;
                         decimal? maxCena = null;
-                        decimal suszCena = 0m;
+                        decimal cenaKartotekowa = 0m;
 
                         if (!checkBoxWylaczAnalizeCen.Checked)
                         {
                             try
                             {
-                                var Ostatnia = towar.Zakupy.Wczytaj(1);
-                                poprzedniaCena = Ostatnia.Wartosc;
-
-                                var minimalna = towar.Zakupy.Wczytaj(6);
-                                minCena = minimalna.Wartosc;
-
-                                var maksymalna = towar.Zakupy.Wczytaj(7);
-                                maxCena = maksymalna.Wartosc;
+                                poprzedniaCena = towar.Zakupy.Wczytaj(1).Wartosc;
+                                minCena = towar.Zakupy.Wczytaj(6).Wartosc;
+                                maxCena = towar.Zakupy.Wczytaj(7).Wartosc;
                             }
                             catch (Exception)
                             {
                                 // Ignorujemy błędy przy odczycie cen
                             }
                         }
-                        suszCena = towar.CenaKartotekowa;
+                        cenaKartotekowa = towar.CenaKartotekowa;
                         SuPozycja suPoz = suDok.Pozycje.Dodaj(towar);
                         int currentPosIdx = suDok.Pozycje.Liczba; // index pozycji głównej, żeby dokleić kaucję za opakowanie tylko do niej (pozycja opakowania zawsze dodawana bezpośrednio po).
 
@@ -1651,7 +1641,7 @@ namespace Subiekt_excel_import
                                 CenaOstatniejDostawy = poprzedniaCena,
                                 CenaMinimalnaZDostaw = minCena,
                                 CenaMaksymalnaZDostaw = maxCena,
-                                CenaKartotekowa = suszCena,
+                                CenaKartotekowa = cenaKartotekowa,
                                 RowIdx = -1
                             });
                         }
@@ -1739,8 +1729,7 @@ namespace Subiekt_excel_import
                     wDoBazy.nr = wiersz + 1;
                     if (wDoBazy.nazwaTw == null) { wDoBazy.nazwaTw = "(---)"; wDoBazy.symbol = "(---)"; }
 
-                    string stringError = NadpiszErrorAccessDenied(exWiersz.Message);
-                    wDoBazy.wiadomosc = stringError;
+                    wDoBazy.wiadomosc = NadpiszErrorAccessDenied(exWiersz.Message);
 
                     wDoBazy.sukces = false;
                     importProgressChanged((wiersz * 100) / dTable.Rows.Count, wDoBazy);
@@ -1773,8 +1762,8 @@ namespace Subiekt_excel_import
                         {
                             try
                             {
-                                SuPozycja posDlaKwot = mapPoz[kaucjaEntry.PozycjaIdx];
-                                posDlaKwot.WartoscBruttoPoRabacie = (decimal)posDlaKwot.WartoscBruttoPoRabacie - (decimal)p.WartoscBruttoPoRabacie;
+                                SuPozycja pozycjaGlowna = mapPoz[kaucjaEntry.PozycjaIdx];
+                                pozycjaGlowna.WartoscBruttoPoRabacie = (decimal)pozycjaGlowna.WartoscBruttoPoRabacie - (decimal)p.WartoscBruttoPoRabacie;
                                 mapPoz.Remove(kaucjaEntry.PozycjaIdx);
                             }
                             catch { }
@@ -1814,13 +1803,13 @@ namespace Subiekt_excel_import
                         AnalizaCenDane daneCeny = analizaCenDane.FirstOrDefault(d => d.PozycjaIdx == currentIdx);
                         if (daneCeny != null)
                         {
-                            decimal cenaNett = (decimal)pozycja.CenaNettoPoRabacie;
+                            decimal cenaNettoPoRabacie = (decimal)pozycja.CenaNettoPoRabacie;
 
                             if (daneCeny.CenaOstatniejDostawy == null)
                             {
-                                checkFrom.aktualizujAnalizeCen(daneCeny.RowIdx,
+                                checkForm.aktualizujAnalizeCen(daneCeny.RowIdx,
                                     "Brak poprzednich dostaw",
-                                    cenaNett.ToString("C2"),
+                                    cenaNettoPoRabacie.ToString("C2"),
                                     "Brak",
                                     daneCeny.CenaMinimalnaZDostaw != null ? daneCeny.CenaMinimalnaZDostaw.Value.ToString("C2") : "Brak",
                                     daneCeny.CenaMaksymalnaZDostaw != null ? daneCeny.CenaMaksymalnaZDostaw.Value.ToString("C2") : "Brak",
@@ -1828,7 +1817,7 @@ namespace Subiekt_excel_import
                             }
                             else
                             {
-                                decimal roznica = cenaNett - daneCeny.CenaOstatniejDostawy.Value;
+                                decimal roznica = cenaNettoPoRabacie - daneCeny.CenaOstatniejDostawy.Value;
                                 decimal procent = daneCeny.CenaOstatniejDostawy.Value != 0m
                                     ? (roznica / daneCeny.CenaOstatniejDostawy.Value) * 100m
                                     : 0m;
@@ -1841,9 +1830,9 @@ namespace Subiekt_excel_import
                                 sumaRoznicCen += roznica;
                                 sumaDomniemanejStraty += roznica * (decimal)pozycja.Ilosc;
 
-                                checkFrom.aktualizujAnalizeCen(daneCeny.RowIdx,
+                                checkForm.aktualizujAnalizeCen(daneCeny.RowIdx,
                                     $"{trend} o {Math.Abs(roznica):C2} ({Math.Abs(procent):N2}%)",
-                                    cenaNett.ToString("C2"),
+                                    cenaNettoPoRabacie.ToString("C2"),
                                     daneCeny.CenaOstatniejDostawy.Value.ToString("C2"),
                                     daneCeny.CenaMinimalnaZDostaw != null ? daneCeny.CenaMinimalnaZDostaw.Value.ToString("C2") : "Brak",
                                     daneCeny.CenaMaksymalnaZDostaw != null ? daneCeny.CenaMaksymalnaZDostaw.Value.ToString("C2") : "Brak",
@@ -1853,14 +1842,14 @@ namespace Subiekt_excel_import
                         currentIdx++;
                     }
 
-                    if (checkFrom != null)
-                        checkFrom.ustawPodsumowanieAnalizy(sumaRoznicCen, sumaDomniemanejStraty);
+                    if (checkForm != null)
+                        checkForm.ustawPodsumowanieAnalizy(sumaRoznicCen, sumaDomniemanejStraty);
                 }
                 else
                 {
                     foreach (var daneCeny in analizaCenDane)
                     {
-                        checkFrom.aktualizujAnalizeCen(daneCeny.RowIdx,
+                        checkForm.aktualizujAnalizeCen(daneCeny.RowIdx,
                             "ALL_INC_LOCKED",
                             "ALL_INC_LOCKED",
                             "ALL_INC_LOCKED",
@@ -1880,13 +1869,13 @@ namespace Subiekt_excel_import
                 {
                     if (naglowek != null && naglowek.MaFlage)
                     {
-                        checkFrom.dodajInfo(RaportDokument,
+                        checkForm.dodajInfo(RaportDokument,
                             "Flaga własna (" + naglowek.Flaga + ") nie została ustawiona — przy „Wyświetl przed zapisaniem” dokument zapisujesz ręcznie w Subiekcie, a flagę można nadać dopiero zapisanemu dokumentowi.");
                     }
-                    var wstemp = this.WindowState;
+                    var poprzedniStanOkna = this.WindowState;
                     this.WindowState = FormWindowState.Minimized;
                     suDok.Wyswietl(false);
-                    this.WindowState = wstemp;
+                    this.WindowState = poprzedniStanOkna;
                     try
                     {
                         suDok.Zamknij();
@@ -1897,10 +1886,10 @@ namespace Subiekt_excel_import
                 }
                 else
                 {
-                    var wstemp = this.WindowState;
+                    var poprzedniStanOkna = this.WindowState;
                     this.WindowState = FormWindowState.Minimized;
                     dokMM.Wyswietl(false);
-                    this.WindowState = wstemp;
+                    this.WindowState = poprzedniStanOkna;
                     try
                     {
                         dokMM.Zamknij();
@@ -1938,18 +1927,18 @@ namespace Subiekt_excel_import
                         "Błąd zapisu", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     if (suDok != null)
                     {
-                        var wstemp = this.WindowState;
+                        var poprzedniStanOkna = this.WindowState;
                         this.WindowState = FormWindowState.Minimized;
                         suDok.Wyswietl(false);
-                        this.WindowState = wstemp;
+                        this.WindowState = poprzedniStanOkna;
                         try { suDok.Zamknij(); suDok = null; UsunPrzygotowanyDok(); } catch { }
                     }
                     else
                     {
-                        var wstemp = this.WindowState;
+                        var poprzedniStanOkna = this.WindowState;
                         this.WindowState = FormWindowState.Minimized;
                         dokMM.Wyswietl(false);
-                        this.WindowState = wstemp;
+                        this.WindowState = poprzedniStanOkna;
                         try { dokMM.Zamknij(); dokMM = null; } catch { }
                     }
                 }

@@ -407,7 +407,7 @@ namespace Subiekt_excel_import
 
             this.Load += (s, e) =>
             {
-                PobierzInfoWersj();
+                PobierzInfoWersji();
                 
             };
 
@@ -553,7 +553,7 @@ namespace Subiekt_excel_import
             return new Version(v.Major, v.Minor, Math.Max(v.Build, 0), Math.Max(v.Revision, 0));
         }
 
-        private void PobierzInfoWersj()
+        private void PobierzInfoWersji()
         {
 
             Task.Run(() =>
@@ -561,8 +561,8 @@ namespace Subiekt_excel_import
                 try
                 {
 
-                    var wersja = UstawieniaGlobalne.Pobierz_DaneDodatku();
-                    string[] infoOWersji = UstawieniaGlobalne.ApiZenrilor.PobierzInfoWersji(wersja.Symbol);
+                    var daneDodatku = UstawieniaGlobalne.Pobierz_DaneDodatku();
+                    string[] infoOWersji = UstawieniaGlobalne.ApiZenrilor.PobierzInfoWersji(daneDodatku.Symbol);
                     UstawieniaGlobalne.InfoOWersji = infoOWersji;
 
                     string wersjaAtualna = UstawieniaGlobalne.Wersja;
@@ -629,7 +629,7 @@ namespace Subiekt_excel_import
         {
             try
             {
-                if (checkFrom != null) { checkFrom.Dispose(); }
+                if (checkForm != null) { checkForm.Dispose(); }
             }
             catch { }
             try
@@ -665,10 +665,10 @@ namespace Subiekt_excel_import
                     try
                     {
                         IPHostEntry hostEntry = Dns.GetHostEntry(hostName);
-                        IPAddress myIP2 = hostEntry.AddressList.Where(a => a.AddressFamily == AddressFamily.InterNetwork).FirstOrDefault();
-                        if (myIP2 != null)
+                        IPAddress adresIPv4 = hostEntry.AddressList.Where(a => a.AddressFamily == AddressFamily.InterNetwork).FirstOrDefault();
+                        if (adresIPv4 != null)
                         {
-                            publicIp = myIP2.ToString();
+                            publicIp = adresIPv4.ToString();
                         }
                     }
                     catch { }

@@ -24,7 +24,7 @@ namespace Subiekt_excel_import
             }
             if (wdBG.sukces == false)
             {
-                return checkFrom.dodajInfo(wdBG.nazwaTw, wdBG.symbol, wdBG.wiadomosc);
+                return checkForm.dodajInfo(wdBG.nazwaTw, wdBG.symbol, wdBG.wiadomosc);
             }
             else
             {
@@ -32,24 +32,24 @@ namespace Subiekt_excel_import
                 {
                     if (wdBG.analizaOstatniaDostawa != null)
                     {
-                        return checkFrom.dodajInfo(wdBG.nazwaTw, wdBG.symbol, wdBG.typ, null, wdBG.analizaOstatniaDostawa, wdBG.cenaZPliku,
+                        return checkForm.dodajInfo(wdBG.nazwaTw, wdBG.symbol, wdBG.typ, null, wdBG.analizaOstatniaDostawa, wdBG.cenaZPliku,
                             wdBG.cenaOstatnia, wdBG.analizaMinDostawa, wdBG.analizaMaxDostawa, wdBG.analizaKartotekowa);
                     }
                     else
                     {
-                        return checkFrom.dodajInfo(wdBG.nazwaTw, wdBG.symbol, wdBG.typ);
+                        return checkForm.dodajInfo(wdBG.nazwaTw, wdBG.symbol, wdBG.typ);
                     }
                 }
                 else
                 {
                     if (wdBG.analizaOstatniaDostawa != null)
                     {
-                        return checkFrom.dodajInfo(wdBG.nazwaTw, wdBG.symbol, wdBG.typ, wdBG.wiadomosc, wdBG.analizaOstatniaDostawa, wdBG.cenaZPliku,
+                        return checkForm.dodajInfo(wdBG.nazwaTw, wdBG.symbol, wdBG.typ, wdBG.wiadomosc, wdBG.analizaOstatniaDostawa, wdBG.cenaZPliku,
                             wdBG.cenaOstatnia, wdBG.analizaMinDostawa, wdBG.analizaMaxDostawa, wdBG.analizaKartotekowa);
                     }
                     else
                     {
-                        return checkFrom.dodajInfo(wdBG.nazwaTw, wdBG.symbol, wdBG.typ, wdBG.wiadomosc);
+                        return checkForm.dodajInfo(wdBG.nazwaTw, wdBG.symbol, wdBG.typ, wdBG.wiadomosc);
                     }
                 }
             }
@@ -57,7 +57,7 @@ namespace Subiekt_excel_import
 
         private void importCompleted()
         {
-            checkFrom.Show();
+            checkForm.Show();
             progressBar1.Value = 100;
             if (labelOpisPrac != null)
             {

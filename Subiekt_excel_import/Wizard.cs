@@ -19,7 +19,7 @@ namespace Subiekt_excel_import
     {
         private OleDbConnection excelConn;
         // Wykorzystane zmienne globalne
-        public CheckListForm checkFrom;
+        public CheckListForm checkForm;
         private bool demo = false;
         public bool bladSubiekta = false;
         public bool DoliczajAkcyze = false;
@@ -308,7 +308,7 @@ namespace Subiekt_excel_import
                 return;
             if (!UstawieniaGlobalne.CzyMaLicencjeAllIn(nip))
             {
-                checkFrom.dodajInfo(RaportDokument, "Nagłówek dokumentu i pola własne (tytuł, uwagi, kategoria, odebrał, kurs) wymagają pakietu All Inclusive — pominięto.");
+                checkForm.dodajInfo(RaportDokument, "Nagłówek dokumentu i pola własne (tytuł, uwagi, kategoria, odebrał, kurs) wymagają pakietu All Inclusive — pominięto.");
                 return;
             }
             UstawAtrybutNaglowka("Tytuł", n.Tytul, () => dok.Tytul = n.Tytul);
@@ -330,7 +330,7 @@ namespace Subiekt_excel_import
             }
             catch (Exception ex)
             {
-                checkFrom.dodajInfo(RaportDokument, $"Nie udało się ustawić pola „{nazwa}” ({wartosc}). " + OpiszBladSfery(ex));
+                checkForm.dodajInfo(RaportDokument, $"Nie udało się ustawić pola „{nazwa}” ({wartosc}). " + OpiszBladSfery(ex));
             }
         }
 
@@ -341,7 +341,7 @@ namespace Subiekt_excel_import
             KategoriaDokumentu? kategoria = kategorie.FirstOrDefault(k => string.Equals(k.Nazwa, nazwa.Trim(), StringComparison.OrdinalIgnoreCase));
             if (kategoria == null)
             {
-                checkFrom.dodajInfo(RaportDokument, $"Nie znaleziono kategorii „{nazwa}” w słowniku Subiekta — dokument dostał kategorię domyślną.");
+                checkForm.dodajInfo(RaportDokument, $"Nie znaleziono kategorii „{nazwa}” w słowniku Subiekta — dokument dostał kategorię domyślną.");
                 return;
             }
             UstawAtrybutNaglowka("Kategoria", nazwa,
@@ -354,21 +354,21 @@ namespace Subiekt_excel_import
                 return;
             if (walutaDokumentu == null || walutaDokumentu == "PLN")
             {
-                checkFrom.dodajInfo(RaportDokument, $"Kurs waluty „{kursTekst}” pominięty — dokument jest w PLN.");
+                checkForm.dodajInfo(RaportDokument, $"Kurs waluty „{kursTekst}” pominięty — dokument jest w PLN.");
                 return;
             }
             if (TryParsujLiczbeDouble(kursTekst, out double kurs) && kurs > 0)
                 UstawAtrybutNaglowka("Kurs waluty", kursTekst, () => dok.WalutaKurs = (decimal)kurs);
             else
             {
-                checkFrom.dodajInfo(RaportDokument, $"Nieprawidłowy kurs waluty w pliku/profilu: „{kursTekst}” — pobrano kurs wg parametrów Subiekta.");
+                checkForm.dodajInfo(RaportDokument, $"Nieprawidłowy kurs waluty w pliku/profilu: „{kursTekst}” — pobrano kurs wg parametrów Subiekta.");
                 try
                 {
                     dok.PobierzKursWalutyWgParametrow();
                 }
                 catch (Exception ex)
                 {
-                    checkFrom.dodajInfo(RaportDokument, "Nie udało się pobrać kursu waluty wg parametrów. " + OpiszBladSfery(ex));
+                    checkForm.dodajInfo(RaportDokument, "Nie udało się pobrać kursu waluty wg parametrów. " + OpiszBladSfery(ex));
                 }
             }
         }
@@ -382,13 +382,13 @@ namespace Subiekt_excel_import
                 return;
             if (string.IsNullOrWhiteSpace(n.Flaga))
             {
-                checkFrom.dodajInfo(RaportDokument, $"Komentarz flagi „{n.KomentarzFlagi}” pominięty — nie podano flagi.");
+                checkForm.dodajInfo(RaportDokument, $"Komentarz flagi „{n.KomentarzFlagi}” pominięty — nie podano flagi.");
                 return;
             }
             string flaga = n.Flaga!.Trim();
             if (!flagiWlasne.Any(f => string.Equals(f.Nazwa, flaga, StringComparison.OrdinalIgnoreCase)))
             {
-                checkFrom.dodajInfo(RaportDokument, $"Nie znaleziono flagi własnej „{flaga}” w Subiekcie (Parametry → Flagi własne) — pominięto.");
+                checkForm.dodajInfo(RaportDokument, $"Nie znaleziono flagi własnej „{flaga}” w Subiekcie (Parametry → Flagi własne) — pominięto.");
                 return;
             }
             SuDokument? dok = null;
@@ -402,13 +402,13 @@ namespace Subiekt_excel_import
             }
             catch (Exception ex)
             {
-                checkFrom.dodajInfo(RaportDokument, $"Nie udało się ustawić flagi „{flaga}” (dokument jest zapisany, bez flagi). " + OpiszBladSfery(ex));
+                checkForm.dodajInfo(RaportDokument, $"Nie udało się ustawić flagi „{flaga}” (dokument jest zapisany, bez flagi). " + OpiszBladSfery(ex));
             }
             finally
             {
                 // Edycję należy zamknąć, żeby nie blokowała dalszych zapisów.
                 try { if (dok != null) dok.Zamknij(); }
-                catch (Exception ex) { checkFrom.dodajInfo(RaportDokument, "Nie udało się zamknąć dokumentu po nadaniu flagi. " + OpiszBladSfery(ex)); }
+                catch (Exception ex) { checkForm.dodajInfo(RaportDokument, "Nie udało się zamknąć dokumentu po nadaniu flagi. " + OpiszBladSfery(ex)); }
             }
         }
 
@@ -419,7 +419,7 @@ namespace Subiekt_excel_import
             if (num.Length == 0) return;
             if (comboBoxTypDokumentu.Text != TypFakturaZakupu)
             {
-                checkFrom.dodajInfo(RaportDokument, $"Numer KSeF „{num}” {zrodlo} pominięty — w Subiekcie GT numer KSeF przypisuje się tylko fakturom zakupu (FZ).");
+                checkForm.dodajInfo(RaportDokument, $"Numer KSeF „{num}” {zrodlo} pominięty — w Subiekcie GT numer KSeF przypisuje się tylko fakturom zakupu (FZ).");
                 return;
             }
             try
@@ -428,7 +428,7 @@ namespace Subiekt_excel_import
             }
             catch (Exception ex)
             {
-                checkFrom.dodajInfo(RaportDokument, $"Nie udało się przypisać numeru KSeF „{num}” {zrodlo}. " + OpiszBladSfery(ex));
+                checkForm.dodajInfo(RaportDokument, $"Nie udało się przypisać numeru KSeF „{num}” {zrodlo}. " + OpiszBladSfery(ex));
             }
         }
 
@@ -456,12 +456,12 @@ namespace Subiekt_excel_import
                                                                                      && string.Equals(d.Nazwa, pole.Nazwa.Trim(), StringComparison.OrdinalIgnoreCase));
                 if (definicja == null)
                 {
-                    checkFrom.dodajInfo(RaportDokument, $"Pole własne „{pole.Nazwa}” nie jest zdefiniowane dla dokumentu {PoleWlasneDokumentu.SkrotTypuDokumentu(typObiektu)} — pominięto.");
+                    checkForm.dodajInfo(RaportDokument, $"Pole własne „{pole.Nazwa}” nie jest zdefiniowane dla dokumentu {PoleWlasneDokumentu.SkrotTypuDokumentu(typObiektu)} — pominięto.");
                     continue;
                 }
                 if (!definicja.SprobujPrzeliczWartosc(TekstPolaWlasnego(definicja, pole.Wartosc), ParsujLiczbe, out object wartosc, out string blad))
                 {
-                    checkFrom.dodajInfo(RaportDokument, $"Pole własne „{definicja.Nazwa}” ({definicja.OpisTypu}): {blad} — pominięto.");
+                    checkForm.dodajInfo(RaportDokument, $"Pole własne „{definicja.Nazwa}” ({definicja.OpisTypu}): {blad} — pominięto.");
                     continue;
                 }
                 UstawAtrybutNaglowka("Pole własne: " + definicja.Nazwa, pole.Wartosc, () => dok.UstawPoleWlasne(definicja.Id, wartosc));

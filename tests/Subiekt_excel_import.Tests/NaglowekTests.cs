@@ -19,7 +19,7 @@ namespace Subiekt_excel_import.Tests
         /// <summary>Raport jak w importuj i nowy dokument z UtworzDokument programu: kontrahent DEMO, jedna pozycja, waluta.</summary>
         private static SuDokument NowyDokument(Okno okno, string typ, string waluta)
         {
-            okno.W.checkFrom = okno.W.checkFrom ?? new CheckListForm();
+            okno.W.checkForm = okno.W.checkForm ?? new CheckListForm();
             okno.Combo("comboBoxTypDokumentu").SelectedItem = typ;
             var argumenty = new object[] { null };
             okno.Wywolaj("UtworzDokument", argumenty);

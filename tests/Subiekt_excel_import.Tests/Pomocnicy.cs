@@ -94,7 +94,7 @@ namespace Subiekt_excel_import.Tests
         }
 
         /// <summary>Wiersze raportu (CheckListForm): Lp, Symbol, Nazwa, Status, Opis, analiza…</summary>
-        public List<string[]> Raport() => Odbicie.Pole<DataGridView>(W.checkFrom, "dataGridView1").Rows.Cast<DataGridViewRow>()
+        public List<string[]> Raport() => Odbicie.Pole<DataGridView>(W.checkForm, "dataGridView1").Rows.Cast<DataGridViewRow>()
             .Select(r => r.Cells.Cast<DataGridViewCell>().Select(c => c.Value?.ToString()).ToArray()).ToList();
 
         public void Importuj()
@@ -107,7 +107,7 @@ namespace Subiekt_excel_import.Tests
 
         public void Dispose()
         {
-            try { W.checkFrom?.Dispose(); } catch { }
+            try { W.checkForm?.Dispose(); } catch { }
             W.Close();
             W.Dispose();
             Application.DoEvents();

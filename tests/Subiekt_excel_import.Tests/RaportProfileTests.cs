@@ -35,10 +35,10 @@ namespace Subiekt_excel_import.Tests
                 Assert.Equal(new[] { null, "NIE-MA", "Błąd" }, raport[2].Skip(1).Take(3));
                 Assert.Contains("Brak takiego towar", raport[2][4]);
 
-                okno.W.checkFrom.ustawPodsumowanieAnalizy(1.5m, -3m);
+                okno.W.checkForm.ustawPodsumowanieAnalizy(1.5m, -3m);
                 string xlsx = Srodowisko.Plik("raport-eksport.xlsx");
                 okno.Dialogi.Obsluz = f => Dialogi.WybierzPlik(f, xlsx);
-                Odbicie.Wywolaj(okno.W.checkFrom, "eksportujDoExcelaToolStripMenuItem_Click", null, EventArgs.Empty);
+                Odbicie.Wywolaj(okno.W.checkForm, "eksportujDoExcelaToolStripMenuItem_Click", null, EventArgs.Empty);
 
                 Assert.True(okno.Dialogi.Bylo("Zapisano"));
                 using (var pakiet = new ExcelPackage(new FileInfo(xlsx)))
@@ -53,8 +53,8 @@ namespace Subiekt_excel_import.Tests
                     Assert.Contains("(Spadek)", ws.Cells[raport.Count + 4, 1].Text);
                 }
                 // wpis „usunięto” bez usunięcia nie dodaje wiersza ani nie przesuwa numeracji
-                okno.W.checkFrom.dodajInfo("Kawa", "KAWA-250", true, false);
-                okno.W.checkFrom.dodajInfo("Kawa", "KAWA-250", true, true);
+                okno.W.checkForm.dodajInfo("Kawa", "KAWA-250", true, false);
+                okno.W.checkForm.dodajInfo("Kawa", "KAWA-250", true, true);
                 Assert.Equal(new[] { "4", "KAWA-250", "Kawa", "Usunięto" }, okno.Raport()[3].Take(4));
             }
         }
